@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AmaznIAP : AndroidIAP
+{
+	public AmaznIAP()
+	{
+	}
+}

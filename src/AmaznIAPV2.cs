@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AmaznIAPV2 : AndroidIAP
+{
+	public AmaznIAPV2()
+	{
+	}
+}

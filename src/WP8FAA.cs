@@ -1,0 +1,6 @@
+using UnityEngine;
+using FAA;
+
+public class WP8FAA : FAASystem
+{
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// iOS chartboost.
+/// </summary>
+
+public class iOSCB : CommonCB
+{
+    #region init
+
+    public iOSCB()
+        : base()
+    {
+    }
+    #endregion
+}
