@@ -60,7 +60,7 @@ public abstract class AMASystem : MonoBehaviour
         return false;
     }
 
-    public virtual bool LoadInterstitial(Action<bool> onCompletionAction)
+    public virtual bool LoadInterstitial(Action<bool> onCompletionAction = null)
     {
         return false;
     }

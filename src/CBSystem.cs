@@ -66,7 +66,7 @@ public abstract class CBSystem : MonoBehaviour
     {
     }
 
-    public virtual void CacheInterstitial(string location, Action<bool, string> onCompletionAction)
+    public virtual void CacheInterstitial(string location, Action<bool, string> onCompletionAction = null)
     {
     }
 
@@ -93,7 +93,7 @@ public abstract class CBSystem : MonoBehaviour
     {
     }
 
-    public virtual void CacheRewardedVideo(string location, Action<bool, string> onCompletionAction)
+    public virtual void CacheRewardedVideo(string location, Action<bool, string> onCompletionAction = null)
     {
     }
 

@@ -695,7 +695,7 @@ public void OnPurchaseCompleted(IAP.PurchaseResult result, string error, IAP.Tra
 	requestPurchaseOK=true;
 	requestPurchaseResult = result;
 
-	if (result == IAP.PurchaseResult.Success)
+	if (result == IAP.PurchaseResult.Succeeded)
 		{
 		double revenue = 0.00d;
 		

@@ -46,7 +46,7 @@ public abstract class FAASystem : MonoBehaviour
     public virtual void Init(string key, Ads ads, bool analytics)
     {}
     
-    public virtual void SetUserInfo(string id, int? age, string gender)
+    public virtual void SetUserInfo(string id, int? age = null, string gender = null)
     {}
     
     public virtual void LogEvent(string eventName, EventParameters parameters, bool isTimed)

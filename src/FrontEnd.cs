@@ -63,7 +63,7 @@ public class FrontEnd : MonoBehaviour {
 
         // This runs every frame while the title screen is active. Hide flags are therefore
         // reapplied each frame and override anything set elsewhere.
-        if(Example.newGameStatus==Example.GAME_STATUS_START)
+        if(Example.newGameStatus==Example.START_MENU)
         {
             Info.comp.topTouchButtonsContainer.lockedRecursive = true;
             Grid.comp.gridContainer.hiddenRecursive = true;
@@ -509,11 +509,11 @@ public class FrontEnd : MonoBehaviour {
 
             if (PlayerProgress.HasPlayerBeatenFirstPuzzle() == false)
             {
-                Example.newGameStatus = Example.GAME_STATUS_MAIN;
+                Example.newGameStatus = Example.PLAYING_GAME;
             }
             else
             {
-                Example.newGameStatus = Example.GAME_STATUS_MAP;
+                Example.newGameStatus = Example.MAP_SELECTION;
                 
                 Grid.comp.viewMode = 1.0f;
                 Grid.comp.viewModeAim = 1.0f;
@@ -722,7 +722,7 @@ public class FrontEnd : MonoBehaviour {
     {
         Color col = new Color(0f, 0f, 0f, 1f);
 	
-        if (Dravevia.Popup.comp.doingPopup == true && Dravevia.Popup.comp.popupStatus!=Popup.popupstatus.CANCEL)
+        if (Popup.comp.doingPopup == true && Popup.comp.popupStatus!=Popup.popupstatus.CANCEL)
         {
             col.a = 0.6f;
             fadebackground.colour = col;
@@ -761,10 +761,10 @@ public class FrontEnd : MonoBehaviour {
 
                         if (Popup.comp.menuFromPopup == true)
                         {
-                            Dravevia.Popup.comp.doingPopup = true;
-                            Dravevia.Popup.comp.popupStatus = Popup.popupstatus.START;
-                            Dravevia.Popup.comp.popupID = Popup.popupid.MAIN_GAME_PAUSE;
-                            Dravevia.Popup.comp.includehelpbutton = true;
+                            Popup.comp.doingPopup = true;
+                            Popup.comp.popupStatus = Popup.popupstatus.START;
+                            Popup.comp.popupID = Popup.popupid.MAIN_GAME_PAUSE;
+                            Popup.comp.includehelpbutton = true;
                             col.a = 0.75f;
                             fadebackground.colour = col;
                             fadebackground.hidden = false;
@@ -786,12 +786,12 @@ public class FrontEnd : MonoBehaviour {
 					// the new status is committed.
 					switch (Example.newGameStatus)
 					{
-                        case Example.GAME_STATUS_START:
+                        case Example.START_MENU:
                             comp.setupStartMenu();
 
                             break;
 
-                        case Example.GAME_STATUS_MAP:
+                        case Example.MAP_SELECTION:
 
                             Grid.comp.logo.hidden = true;
                             Grid.comp.logoDravevia.hiddenRecursive = true;
@@ -815,7 +815,7 @@ public class FrontEnd : MonoBehaviour {
                             
                             break;
 
-                        case Example.GAME_STATUS_MAIN:
+                        case Example.PLAYING_GAME:
                             if (PlayerProgress.HasPlayerBeatenFirstPuzzle() == false)
                             {
                                 Grid.comp.logo.hidden = true;

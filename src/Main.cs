@@ -151,7 +151,7 @@ public class Main : MonoBehaviour
 
                 // LETTER FLIES FROM CURRENCY ADVERTS
                 // low
-                Tutorials.comp.GenerateACoin(0.0f, -320.0f);
+                Tutorials.comp.GenerateACoin(0.0f, -320.0f, 1);
             }
 
             // report it to flurry

@@ -8,6 +8,8 @@ using UnityEngine;
 /// </summary>
 public class PlayerProgress {
 
+	public enum statusType { UNTOUCHED, STARTED, SOLVEDIT }
+
 	/// <summary>
 	/// The opening mini puzzle sits at column 9, row 8 of the 19x19 map, so its index is 8*19+9 =
 	/// 161.

@@ -1057,7 +1057,7 @@ public partial class Popup : MonoBehaviour {
 							// request has finished, so that this page is rebuilt without asking
 							// again.
 							if(!Example.comp.doWeHaveOurProducts() && !tryProductsAgain) {
-								if((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTREADY)||
+								if((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL)||
 								   (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)) {
 									Example.comp.doRequestProducts();
 								}
@@ -2904,7 +2904,7 @@ public partial class Popup : MonoBehaviour {
 							// please-wait page and returns, so this case runs again once the retry
 							// flag is set.
 							if(!Example.comp.doWeHaveOurProducts() && !tryProductsAgain) {
-								if((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTREADY)||
+								if((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL)||
 								   (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)) {
 									Example.comp.doRequestProducts();
 								}
@@ -3056,7 +3056,7 @@ public partial class Popup : MonoBehaviour {
 						Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_TOKENS_MENU_CLICKED);
 	
 						if(!Example.comp.doWeHaveOurProducts() && !tryProductsAgain) {
-							if((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTREADY)||
+							if((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL)||
 								(Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)) {
 								Example.comp.doRequestProducts();
 							}
@@ -3238,7 +3238,7 @@ public partial class Popup : MonoBehaviour {
 							Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_SPECIALS_MENU_CLICKED);
 
 							if(!Example.comp.doWeHaveOurProducts() && !tryProductsAgain) {
-								if((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTREADY)||
+								if((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL)||
 								   (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)) {
 									Example.comp.doRequestProducts();
 								}

@@ -92,7 +92,8 @@ public partial class Popup : MonoBehaviour {
 		START,
 		WAITING_FOR_INPUT,
 		DISMISS_POPUP,
-		GOTO_MENU
+		GOTO_MENU,
+		CANCEL
 	};
 	
 	/// <summary>
@@ -582,7 +583,7 @@ public partial class Popup : MonoBehaviour {
 
 	//-----
 	//this is called by a few functions, and it takes the type of popup and adds them to a fifo, for later processing
-	public void QueueAPopup(popupid type, bool includehelp)
+	public void QueueAPopup(popupid type, bool includehelp = false)
 	{
 		includehelpbutton = includehelp;
 		

@@ -119,6 +119,7 @@ public partial class Popup : MonoBehaviour
     public NuiMultiPicture TreasureChestPicture;
     public NuiPicture TreasureBoxPanel;
     public NuiPicture CreativeUK;
+    public NuiPicture PelraTec;
     public NuiText popupTitle;
     public NuiButton xButton;
     public NuiButton backButton;

@@ -486,6 +486,8 @@ public class Popup2 : MonoBehaviour
 		//creative uk logo
 		Popup.comp.CreativeUK = NuiPicture.Create ("CreativeUK", Example.comp.popupBlendRenderer, new Vector2 (0, -80), "Logo_MadeInCreativeUk_An.png", 5);
 		Popup.comp.CreativeUK.parent = Popup.comp.popupContainer;
+		Popup.comp.PelraTec = NuiPicture.Create ("PelraTec", Example.comp.popupBlendRenderer, new Vector2 (0, -80), "Logo_PelraTec.png", 5);
+		Popup.comp.PelraTec.parent = Popup.comp.popupContainer;
 
         //coin doubler and remove ads buttons
         Color cWhite2 = Color.white;

@@ -394,7 +394,7 @@ public class Tutorials : MonoBehaviour
 		
 		scanForTutorialTimer += Time.deltaTime;
 
-		if(Example.gameStatus == GameState.PLAY_PUZZLE && Grid.comp.viewModeAim == 0f && Grid.comp.starthighlightedLetter == -1)
+		if(Example.gameStatus == Example.PLAYING_GAME && Grid.comp.viewModeAim == 0f && Grid.comp.starthighlightedLetter == -1)
 		{
 			// Fires only while lessonUserData[2] is 1. Setting it to 2 afterwards stops it
 			// repeating.
@@ -446,7 +446,7 @@ public class Tutorials : MonoBehaviour
 			}
 		}
 		
-		if(Example.gameStatus == GameState.WIN_PUZZLE  || (Example.gameStatus == GameState.PLAY_PUZZLE && Grid.comp.viewModeAim == 1f))
+		if(Example.gameStatus == Example.MAP_SELECTION  || (Example.gameStatus == Example.PLAYING_GAME && Grid.comp.viewModeAim == 1f))
 		{
 		    //opened new sections
 			if(lessonStatus[6] == 0 && PlayerProgress.HasPlayerBeatenFirstPuzzle() && !PlayerProgress.AreFirstNewPuzzlesOpen() && (lessonUserData[6] & 0x02) == 0)
@@ -541,7 +541,7 @@ public class Tutorials : MonoBehaviour
 		
 		
 		//all during game
-		if (Example.gameStatus != GameState.MAIN_MENU && (!PlayerProgress.Gettouchedpausebutton()) && lessonStatus[3] == 0)
+		if (Example.gameStatus != Example.START_MENU && (!PlayerProgress.Gettouchedpausebutton()) && lessonStatus[3] == 0)
 		{
 			lessonTimer[3] += Time.deltaTime;
 
@@ -560,7 +560,7 @@ public class Tutorials : MonoBehaviour
 
 		
 		//all during game
-		if (Example.gameStatus != GameState.MAIN_MENU && (!PlayerProgress.Gettouchedprogressbutton()) && lessonStatus[4] == 0)
+		if (Example.gameStatus != Example.START_MENU && (!PlayerProgress.Gettouchedprogressbutton()) && lessonStatus[4] == 0)
 		{
 			lessonTimer[4] += Time.deltaTime;
 

@@ -223,7 +223,7 @@ namespace Common
 			return true;
 		}
 
-		public bool LoadInterstitial(string placement, System.Action<bool> onCompletionAction)
+		public bool LoadInterstitial(string placement, System.Action<bool> onCompletionAction = null)
 		{
 			if(isDummy)
 				return false;

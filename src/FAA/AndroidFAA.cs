@@ -5,6 +5,9 @@ using FAA;
 
 namespace FAA
 {
+	public enum Ads { None, Flurry }
+	public enum AdType { BannerTop, BannerBottom, BannerCenter, Fullscreen }
+
 	public class EventParameters : Dictionary<string, string>
 	{
 		public override string ToString()

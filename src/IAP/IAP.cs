@@ -3,6 +3,8 @@ using UnityEngine;
 
 namespace IAP
 {
+	public enum PurchaseResult { Succeeded, Cancelled, Failed }
+
 	public class Product
 	{
 		public string id;

@@ -47,8 +47,8 @@ namespace Toolbox
 
 			int       count = dic.Count;
 			System.DateTime now   = System.DateTime.Now;
-			// Two digits each of year minus 2000, month, day, hour and minute, from local time.
-			string    ver   = string.Format( "{0:00}{1:00}{2:00}{3:00}{4:00}", now.Year - 2000, now.Month, now.Day, now.Hour, now.Minute );
+			// Two digits each of year minus 2000, month, day and hour, from local time (fits an int).
+			string    ver   = string.Format( "{0:00}{1:00}{2:00}{3:00}", now.Year - 2000, now.Month, now.Day, now.Hour );
 
 			var sb = new StringBuilder();
 			sb.Append( ver );

@@ -1,0 +1,4 @@
+namespace AMA
+{
+	public enum BannerPosition { Top, Bottom }
+}

@@ -1,0 +1,5 @@
+namespace VGL
+{
+	public enum Gender { Unknown, Male, Female }
+	public enum AdType { Incentivised }
+}

@@ -1,0 +1,4 @@
+using System.Collections;
+using UnityEngine;
+
+public delegate IEnumerator rewardsRequestHandler(WWW www);
