@@ -21,12 +21,14 @@ namespace Player
 				if (a.Length == 0)
 					continue;
 				if (a[0] == "quit")
-					return;
+					break;
 				if (!Command(a))
 					Console.WriteLine("unknown command: " + line.Trim());
 				if (Host.hasQuit)
 					return;
 			}
+			// Closing the app, as the device would: the game's quit handlers run and PlayerPrefs are written.
+			Application.Quit();
 		}
 
 		static bool Command(string[] a)
