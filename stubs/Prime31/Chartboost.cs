@@ -23,8 +23,10 @@ namespace Prime31
 	{
 		static readonly HashSet<string> cached = new HashSet<string>();
 
+		// A new session starts with nothing cached.
 		public static void init(string appId, string appSignature, bool shouldRequestInterstitialsInFirstSession)
 		{
+			cached.Clear();
 		}
 
 		static void Cache(string key, Action cachedEvent)

@@ -1,17 +1,47 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 // Runs the game as the Player joins it: the Boot and Main scenes of Player.Scenes, in a save folder of the test's own.
 public static class GameRun
 {
-	// The game sets up its texts once a process; each boot here is a new process for it.
-	public static void ForgetTexts()
+	static readonly List<(FieldInfo field, object value)> fresh = new List<(FieldInfo, object)>();
+
+	// The game's statics as a new process has them, taken before any test runs.
+	[ModuleInitializer]
+	internal static void TakeFreshStatics()
 	{
-		typeof(Dravevia.TextHandler).GetField("m_LastDictionary", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		foreach (Type t in typeof(Example).Assembly.GetTypes())
+		{
+			if (t.IsGenericTypeDefinition)
+				continue;
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly)
+					fresh.Add((f, Copy(f.GetValue(null))));
+		}
+	}
+
+	static object Copy(object value)
+	{
+		if (value is Array a)
+			return a.Clone();
+		if (value is ICollection && value.GetType().IsGenericType)
+			return Activator.CreateInstance(value.GetType(), value);
+		return value;
+	}
+
+	// Each boot here is a new process for the game: its statics start as a new process has them.
+	public static void FreshProcess()
+	{
+		foreach ((FieldInfo field, object value) in fresh)
+			field.SetValue(null, Copy(value));
 	}
 
 	public static string NewDir(string tag) { return Path.Combine(Path.GetTempPath(), tag + "-" + Guid.NewGuid().ToString("N")); }
@@ -20,7 +50,7 @@ public static class GameRun
 	public static string Boot(string save = null, string url = null)
 	{
 		Host.Reset();
-		ForgetTexts();
+		FreshProcess();
 		Host.persistentDataPath = save = save ?? NewDir("save");
 		Environment.SetEnvironmentVariable("SUDOKU_DATA_URL", url);
 		Player.Scenes.Register();

@@ -40,7 +40,7 @@ public class TextDataTests
 	[Fact]
 	public void TextFindsIdsAndFallsBackToFirstLanguage()
 	{
-		GameRun.ForgetTexts();
+		GameRun.FreshProcess();
 		TextHandler.SetUpTextFile("// ids\nlanguagefilenames\tENGLISH\tFRENCH\t0\nokMess\tOK\tD'accord\nplayMess\tPlay\tJouer\n", "GERMAN");
 
 		Assert.Equal("OK", TextHandler.GetString("okMess"));
