@@ -112,16 +112,17 @@ public class JobsProgressTests
 		Solve(10);
 		Host.Run(2f);
 		Assert.Equal(1, PlayerProgress.GetAchievementWon(0));
-		Assert.Equal(0, PlayerProgress.GetAchievementWon(2));
+		Assert.Equal(0, PlayerProgress.GetAchievementWon(8));
 		Assert.Equal(Popup.popupid.ACHIEVEMENT_X_WORDS_FOUND, Popup.comp.popupID);
 		Assert.Equal(Dravevia.TextHandler.GetString("SDach0wonMess"), Text(Popup.comp.popuptext3));
 
 		TapText("Continue");
 		Assert.Equal(Popup.popupid.PROFILE_ACHIEVEMENTS, Popup.comp.popupID);
 		Assert.Equal(Dravevia.TextHandler.GetString("SDach0titleMess") + " (100%)", Text(Popup.comp.achievements[0].textTitle));
-		Assert.Equal(Dravevia.TextHandler.GetString("SDach2titleMess") + " (10%)", Text(Popup.comp.achievements[2].textTitle));
 		Assert.Equal(1, Popup.comp.achievements[0].trophyPic.textureIndex);
-		Assert.Equal(0, Popup.comp.achievements[2].trophyPic.textureIndex);
+		TapControl(Popup.comp.page2Button);
+		Assert.Equal(Dravevia.TextHandler.GetString("SDach8titleMess") + " (10%)", Text(Popup.comp.achievements[8].textTitle));
+		Assert.Equal(0, Popup.comp.achievements[8].trophyPic.textureIndex);
 		Assert.Empty(Host.errors);
 	}
 
