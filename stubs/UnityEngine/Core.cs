@@ -77,7 +77,6 @@ namespace UnityEngine
 		public static int touchCount { get { return now.Length; } }
 		public static Touch GetTouch(int index) { return now[index]; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 
 		internal static void BeginFrame()
 		{
@@ -154,7 +153,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { object v; return Prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static void SetInt(string key, int value) { Prefs[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { object v; return Prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-		public static void SetString(string key, string value) { Prefs[key] = value; }
 		public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(Prefs)); }
 	}
 
