@@ -67,6 +67,12 @@ public static class GameRun
 	public static void Play()
 	{
 		Boot();
+		PressPlay();
+	}
+
+	// Play on the start screen, then the popups it brings (the first-run help) closed with the back key.
+	public static void PressPlay()
+	{
 		Tap("mainmenubutton");
 		Host.Run(1f);
 		for (int i = 0; i < 5 && Popup.comp.doingPopup; i++)
@@ -80,9 +86,16 @@ public static class GameRun
 	}
 
 	// Taps the centre of the front-most visible control of that name, as the Player's `tap NAME` does.
-	public static void Tap(string name)
+	public static void Tap(string name) { TapFront(d => d.name == name); }
+
+	// The front-most control showing this text (a popup button's label lies over its button).
+	public static void TapText(string text) { TapFront(d => d.text == text); }
+
+	public static void TapControl(MonoBehaviour c) { TapFront(d => d.control == c); }
+
+	static void TapFront(Func<NuiControlRenderer.Drawn, bool> which)
 	{
-		Vector2 p = NuiControlRenderer.Screen().Last(d => d.name == name).rect.center;
+		Vector2 p = NuiControlRenderer.Screen().Last(which).rect.center;
 		TapAt(p.x, p.y);
 	}
 

@@ -11,8 +11,7 @@ public class JobsNavigationTests
 
 	static void TapText(string text)
 	{
-		Vector2 p = NuiControlRenderer.Screen().Last(d => d.text == text).rect.center;
-		GameRun.TapAt(p.x, p.y);
+		GameRun.TapText(text);
 		Host.Run(0.5f);
 	}
 
@@ -27,10 +26,7 @@ public class JobsNavigationTests
 	{
 		GameRun.Boot();
 		PlayerProgress.MiniPuzzleStatus[First] = 2;
-		GameRun.Tap("mainmenubutton");
-		Host.Run(1f);
-		for (int i = 0; i < 5 && Popup.comp.doingPopup; i++)
-			GameRun.Back();
+		GameRun.PressPlay();
 	}
 
 	static int Cell(int section, int s)

@@ -20,15 +20,9 @@ public class JobsProgressTests
 	}
 
 	// Taps the front-most control showing this text (a popup button's label lies over its button), or that control.
-	static void TapText(string text) { TapOn(NuiControlRenderer.Screen().Last(d => d.text == text)); }
+	static void TapText(string text) { GameRun.TapText(text); Host.Run(1f); }
 
-	static void TapControl(MonoBehaviour c) { TapOn(NuiControlRenderer.Screen().Last(d => d.control == c)); }
-
-	static void TapOn(NuiControlRenderer.Drawn d)
-	{
-		GameRun.TapAt(d.rect.center.x, d.rect.center.y);
-		Host.Run(1f);
-	}
+	static void TapControl(MonoBehaviour c) { GameRun.TapControl(c); Host.Run(1f); }
 
 	static string Text(MonoBehaviour c) { return NuiControlRenderer.Screen().Where(d => d.control == c).Select(d => d.text).FirstOrDefault(); }
 

@@ -12,12 +12,6 @@ public class JobsPuzzleTests
 	static int Open(int after = -1) { return Enumerable.Range(after + 1, 80 - after).First(s => !Solved(s)); }
 	static string Digit(int s) { return NuiControlRenderer.Screen().Where(d => d.name == "digit" + s).Select(d => d.text).FirstOrDefault(); }
 
-	static void TapControl(MonoBehaviour c)
-	{
-		Vector2 p = NuiControlRenderer.Screen().Last(d => d.control == c).rect.center;
-		GameRun.TapAt(p.x, p.y);
-	}
-
 	// Selects square s and taps the tile of digit n.
 	static void Enter(int s, char n)
 	{
@@ -137,7 +131,7 @@ public class JobsPuzzleTests
 		GameRun.Tap("BinLettersButton");
 		Host.Run(1f);
 		Assert.Equal(Popup.popupid.FIND_ALL_PENCILMARKS, Popup.comp.popupID);
-		TapControl(Popup.comp.popupButton[1]);
+		GameRun.TapControl(Popup.comp.popupButton[1]);
 
 		Assert.Equal(tokens - PlayerProgress.getcostperbin(), PlayerProgress.GetTokens());
 		foreach (int q in Enumerable.Range(0, 81).Where(q => !Solved(q)))
@@ -163,7 +157,7 @@ public class JobsPuzzleTests
 		GameRun.Tap("RevealALetterButton");
 		Host.Run(1f);
 		Assert.Equal(Popup.popupid.USE_SHOW_A_LETTER, Popup.comp.popupID);
-		TapControl(Popup.comp.popupButton[1]);
+		GameRun.TapControl(Popup.comp.popupButton[1]);
 		Assert.True(Solved(s));
 		Assert.Equal(Answer(s).ToString(), Digit(s));
 		Assert.Equal(coins + paid, PlayerProgress.GetCoins());
@@ -186,7 +180,7 @@ public class JobsPuzzleTests
 		GameRun.Tap("square" + Open());
 		GameRun.Tap("BinLettersButton");
 		Host.Run(1f);
-		TapControl(Popup.comp.popupButton[1]);
+		GameRun.TapControl(Popup.comp.popupButton[1]);
 		Host.Run(1f);
 		Assert.Equal(Popup.popupid.NOT_ENOUGH_TOKENS, Popup.comp.popupID);
 		Assert.Equal(string.Empty, Grid.comp.pencils[Open()].text);
@@ -249,7 +243,7 @@ public class JobsPuzzleTests
 		Assert.Equal(coins + PlayerProgress.getRewardForTrophyWord() + PlayerProgress.getRewardForFindingWord(), PlayerProgress.GetCoins());
 		Host.Run(1f);
 		Assert.Equal(Popup.popupid.TROPHY_WORD_FOUND, Popup.comp.popupID);
-		TapControl(Popup.comp.popupButton[0]);
+		GameRun.TapControl(Popup.comp.popupButton[0]);
 		Host.Run(1f);
 		// The trophy set's page opens over the popup, which keeps its id.
 		Assert.Equal(Popup.popupid.SHOW_TROPHY, Popup.popupMenuArray[Popup.comp.popupMenuArrayIndex]);
@@ -279,12 +273,12 @@ public class JobsPuzzleTests
 		Assert.Equal(2, PlayerProgress.GetStars(161));
 		Assert.Equal(Popup.popupid.THEMED_SECTION_BEATEN, Popup.comp.popupID);
 
-		TapControl(Popup.comp.popupButton[0]);
+		GameRun.TapControl(Popup.comp.popupButton[0]);
 		Host.Run(6f);
 		Assert.Equal(Popup.popupid.SHOW_SECTION_REWARD, Popup.comp.popupID);
 		// Section 161 pays 20 coins.
 		Assert.Equal(coins + PlayerProgress.getRewardForFindingWord() + 20, PlayerProgress.GetCoins());
-		TapControl(Popup.comp.popupButton[0]);
+		GameRun.TapControl(Popup.comp.popupButton[0]);
 		ClosePopups();
 		Host.Run(2f);
 		Assert.Equal(1f, Grid.comp.viewModeAim);
@@ -301,7 +295,7 @@ public class JobsPuzzleTests
 		FillAllBut(s);
 		Enter(s, Answer(s));
 		Host.Run(1f);
-		TapControl(Popup.comp.popupButton[0]);
+		GameRun.TapControl(Popup.comp.popupButton[0]);
 		Host.Run(6f);
 		// Section 162 pays a token reward, so the video is offered.
 		int tokens = PlayerProgress.GetTokens();
@@ -335,7 +329,7 @@ public class JobsPuzzleTests
 		Host.Run(1f);
 		ShowUp(Popup.popupid.PUZZLE_REPLAY_SECTION_WON);
 		Assert.Equal(2, PlayerProgress.GetStars(161));
-		TapControl(Popup.comp.popupButton[0]);
+		GameRun.TapControl(Popup.comp.popupButton[0]);
 		Host.Run(1f);
 		Assert.Equal(1f, Grid.comp.viewModeAim);
 		Assert.Equal(0, Example.comp.TTStatus);

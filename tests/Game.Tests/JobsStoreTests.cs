@@ -16,23 +16,7 @@ public class JobsStoreTests
 		PlayerPrefs.SetInt("AorB", group);
 		PlayerPrefs.Save();
 		GameRun.Boot(save);
-		GameRun.Tap("mainmenubutton");
-		Host.Run(1f);
-		for (int i = 0; i < 5 && Popup.comp.doingPopup; i++)
-			GameRun.Back();
-	}
-
-	// Taps the front-most control showing this text (popup buttons share one name; their labels differ).
-	static void TapText(string text)
-	{
-		Vector2 p = NuiControlRenderer.Screen().Last(d => d.text == text).rect.center;
-		GameRun.TapAt(p.x, p.y);
-	}
-
-	static void TapPopupButton(int i)
-	{
-		Vector2 p = NuiControlRenderer.Screen().Last(d => d.control == Popup.comp.popupButton[i]).rect.center;
-		GameRun.TapAt(p.x, p.y);
+		GameRun.PressPlay();
 	}
 
 	static string Text(string name)
@@ -44,8 +28,8 @@ public class JobsStoreTests
 	static void OpenStore(string page)
 	{
 		GameRun.Tap("pauseButton");
-		TapText("Store");
-		TapText(page);
+		GameRun.TapText("Store");
+		GameRun.TapText(page);
 		Host.Run(0.5f);
 	}
 
@@ -61,14 +45,14 @@ public class JobsStoreTests
 		Assert.True(GameRun.Shown("storeboxButton2") && GameRun.Shown("storebuybuttonText2"));
 
 		GameRun.Tap("popupbackbutton");
-		TapText("Tokens");
+		GameRun.TapText("Tokens");
 		Assert.Equal(Popup.popupid.STORE_TOKENS, Popup.comp.popupID);
 		Assert.Equal("10 Tokens", Text("storeboxline1Text3"));
 		Assert.Equal("$0.99", Text("storebuybuttonText3"));
 		Assert.True(GameRun.Shown("storeboxButton6") && GameRun.Shown("watchadvertButton"));
 
 		GameRun.Tap("popupbackbutton");
-		TapText("Specials");
+		GameRun.TapText("Specials");
 		Assert.Equal(Popup.popupid.STORE_SPECIALS, Popup.comp.popupID);
 		Assert.Equal("Buy $0.99", Text("coindoublerpricetext"));
 		Assert.Equal("Buy $0.99", Text("removeadspricetext"));
@@ -224,9 +208,9 @@ public class JobsStoreTests
 		Host.Run(1f);
 		Assert.Equal(Popup.popupid.PROMOTE_SPECIALOFFER1, Popup.comp.popupID);
 		Assert.Matches("^00:(29:[0-5][0-9]|30:00)$", Text("popuptext3"));
-		TapPopupButton(0);
+		GameRun.TapControl(Popup.comp.popupButton[0]);
 		Assert.Equal(Popup.popupid.STORE_MENU, Popup.comp.popupID);
-		TapText("Coins");
+		GameRun.TapText("Coins");
 		Assert.Equal("675 Coins $0.99", Text("storebuybuttonText1"));
 		Assert.Empty(Host.errors);
 	}
@@ -258,7 +242,7 @@ public class JobsStoreTests
 		PlayerProgress.SpendCoins(10);
 		Host.Run(1f);
 		Assert.Equal(Popup.popupid.SPECIALS_ADVERT, Popup.comp.popupID);
-		TapPopupButton(0);
+		GameRun.TapControl(Popup.comp.popupButton[0]);
 		Assert.Equal(Popup.popupid.STORE_SPECIALS, Popup.comp.popupID);
 
 		GameRun.Tap("popupxbutton");
