@@ -281,6 +281,8 @@ public class Example : MonoBehaviour
 		// by RequestTJPoints, because currency earned in the placement can arrive late.
 		TJManager.system.RequestCurrencyBalance();
 		StartCoroutine( RequestTJPoints() );
+		// The placement is requested again so it can be shown again.
+		TJManager.system.RequestPlacement(placementName);
 		// Lifts the banner suppression that was set just before the placement was shown.
 		PlayerProgress.setsuppressbanners(0);
 	};

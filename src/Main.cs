@@ -70,6 +70,16 @@ public class Main : MonoBehaviour
         yield return null;
 
         TJManager.system.RequestCurrencyBalance();
+
+        // The store's offerwall and the start screen's boot placement; one placement request at a time.
+        foreach (string placement in new string[] { "offerwall", "MainMenuAfterBootup" })
+        {
+            while (TJManager.system.isRequestingPlacement)
+            {
+                yield return null;
+            }
+            TJManager.system.RequestPlacement(placement);
+        }
     }
 
     IEnumerator VungleInit()

@@ -1,7 +1,9 @@
 // Stand-in for the Tapjoy plugin (Prime31-style binding): init and placement requests succeed a frame later,
-// a shown placement disappears a frame after it is shown, and the currency balance is kept here.
+// a shown placement disappears a frame after it is shown, and the currency balance is kept here: what the Tapjoy
+// server holds for this player, SUDOKU_TAPJOY_BALANCE at first and then kept in the save folder.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace Prime31
 {
@@ -23,10 +25,12 @@ namespace Prime31
 		public static int balance;
 		public static readonly List<string> completedActions = new List<string>();
 		static readonly HashSet<string> content = new HashSet<string>();
+		static string balanceFile { get { return Path.Combine(UnityEngine.Application.persistentDataPath, "tapjoy_balance.txt"); } }
 
 		public static void init(string appId, bool showDefaultAlert, Dictionary<string, object> connectFlags)
 		{
 			SdkLater.Run(() => TapjoyManager.tapjoyInitCompletedEvent?.Invoke(true));
+			int.TryParse(File.Exists(balanceFile) ? File.ReadAllText(balanceFile) : Environment.GetEnvironmentVariable("SUDOKU_TAPJOY_BALANCE"), out balance);
 		}
 
 		public static void setDebugEnabled(bool enabled)
@@ -63,6 +67,7 @@ namespace Prime31
 			}
 			balance -= amount;
 			SdkLater.Run(() => TapjoyManager.spendCurrencySucceededEvent?.Invoke());
+			File.WriteAllText(balanceFile, "" + balance);
 		}
 
 		public static void actionComplete(string actionId)

@@ -156,23 +156,21 @@ public class JobsStoreTests
 	}
 
 	[Fact]
-	public void TapjoyBalanceIsCreditedAtBootAndWhenAPlacementCloses()
+	public void TapjoyBalanceIsCreditedAtBootAndWhenTheOfferwallCloses()
 	{
-		Prime31.Tapjoy.balance = 2;
-		GameRun.Play();
+		Environment.SetEnvironmentVariable("SUDOKU_TAPJOY_BALANCE", "2");
+		try { GameRun.Play(); }
+		finally { Environment.SetEnvironmentVariable("SUDOKU_TAPJOY_BALANCE", null); }
 		Assert.Equal(5 + 2, PlayerProgress.GetTokens());
 		Assert.Equal(0, Prime31.Tapjoy.balance);
 
-		// By 10 s Chartboost and Tapjoy have videos; the cascade shows Chartboost first, then Tapjoy.
-		Host.Run(11f);
 		OpenStore("Tokens");
-		GameRun.Tap("watchadvertButton");
-		Host.Run(1f);
-		Assert.Equal(8, PlayerProgress.GetTokens());
 		Prime31.Tapjoy.balance = 3;
-		GameRun.Tap("watchadvertButton");
+		GameRun.Tap("freetokensButton");
+		Assert.False(GameRun.Shown("freetokensButton"));
 		Host.Run(1f);
-		Assert.Equal(8 + 1 + 3, PlayerProgress.GetTokens());
+		Assert.True(GameRun.Shown("freetokensButton"));
+		Assert.Equal(7 + 3, PlayerProgress.GetTokens());
 		Assert.Equal(0, Prime31.Tapjoy.balance);
 		Assert.Empty(Host.errors);
 	}
