@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: the Android Java bridge, with no Java VM behind it.
+// Stand-in for the Unity engine: the Android Java bridge, with no Java VM behind it;
+// Settings.Secure.getString(..., "android_id") answers this machine's id (SystemInfo.deviceUniqueIdentifier).
 using System;
 
 namespace UnityEngine
@@ -9,7 +10,12 @@ namespace UnityEngine
 
 		public FieldType GetStatic<FieldType>(string fieldName) { return Result<FieldType>(); }
 		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return Result<ReturnType>(); }
-		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return Result<ReturnType>(); }
+		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
+		{
+			if (methodName == "getString" && args.Length == 2 && "android_id".Equals(args[1]))
+				return (ReturnType)(object)SystemInfo.deviceUniqueIdentifier;
+			return Result<ReturnType>();
+		}
 		public void Dispose() { }
 
 		static T Result<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T); }

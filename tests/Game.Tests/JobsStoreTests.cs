@@ -180,10 +180,11 @@ public class JobsStoreTests
 	[Fact]
 	public async System.Threading.Tasks.Task ServerRewardsForThisDeviceAreCreditedAndClaimed()
 	{
-		string url = RewardsServer.Start(), udid = "" + Toolbox.DeviceID.GetID();
+		string url = RewardsServer.Start(), udid = Toolbox.DeviceID.GetID();
 		string g1 = Guid.NewGuid().ToString("N"), g2 = Guid.NewGuid().ToString("N");
 		RewardsServer.Queue(udid, g1, 3);
 		RewardsServer.Queue(udid, g2, 2);
+		RewardsServer.Queue("another device", Guid.NewGuid().ToString("N"), 4);
 		Environment.SetEnvironmentVariable(RewardsServer.UrlSetting, url);
 		try { GameRun.Boot(); }
 		finally { Environment.SetEnvironmentVariable(RewardsServer.UrlSetting, null); }
