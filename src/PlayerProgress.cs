@@ -2417,6 +2417,12 @@ public class PlayerProgress {
 		TokensExtraPercentage=Dravevia.ConfigHandler.GetInt("TokensExtra");
 	}
 	
+	// Seconds from now to the end of the sale's last day, SaleEndDate (yyyymmdd), at local midnight.
+	public static int GetSaleSecondsLeft()
+	{
+		return (int)(new System.DateTime(SaleEndDate/10000, SaleEndDate/100%100, SaleEndDate%100).AddDays(1).ToUniversalTime()-System.DateTime.UtcNow).TotalSeconds;
+	}
+	
 	/// <summary>
 	/// True when every unlocked section is already completed and the unlocked count stays within an
 	/// allowance. The allowance is 3, 5 when InitialOpenedPuzzles is at least 4, and 9 when it is
@@ -2460,14 +2466,7 @@ public class PlayerProgress {
 		{
 			// how long till sales end
 			
-			int timetilloffofsales = (SaleEndDate + 1) * 24 * 60 * 60; // add one to go to last valid second
-			
-			System.DateTime theTime = System.DateTime.Now;
-			int Todaynum=theTime.Year*10000+theTime.Month*100+theTime.Day;
-			
-			int TimeStamp=Todaynum*24 * 60 * 60 + theTime.TimeOfDay.Hours * 60 * 60 + theTime.TimeOfDay.Minutes * 60 + theTime.TimeOfDay.Seconds;
-			
-			timetilloffofsales-=TimeStamp;
+			int timetilloffofsales = GetSaleSecondsLeft();
 			
 			timetilloffofsales-=3600; // to get an hour before it ends
 			

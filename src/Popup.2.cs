@@ -1588,20 +1588,7 @@ public partial class Popup : MonoBehaviour {
 					
 						case Popup.popupid.PROMOTE_THE_SALE:
 							if(Exchange.comp.AreCoinsOnSale()|| Exchange.comp.AreTokensOnSale()) {
-								// Remaining sale time is the difference between two
-								// pseudo-timestamps: a yyyymmdd value multiplied by 86400, plus
-								// the seconds into the current day. SaleEndDate + 1 means the sale
-								// runs to the end of that day. This is only accurate within one
-								// month, and the products are close to the 32-bit int limit (for
-								// example, 20240101 × 86400 ≈ 1.75e12 overflows).
-								int tempi=(PlayerProgress.SaleEndDate+1)*24*60*60;
-								DateTime dt=DateTime.Now;
-								int tempj=(dt.Year*10000+dt.Month*100+dt.Day)*24*60*60;
-								int tempk=dt.TimeOfDay.Hours*60*60;
-								int templ=dt.TimeOfDay.Minutes*60;
-								int tempm=dt.TimeOfDay.Seconds;
-								int mytot=tempj+tempk+templ+tempm;
-								tempi-=mytot;
+								int tempi=PlayerProgress.GetSaleSecondsLeft();
 								popuptext3.text=PlayerProgress.makeatimestring(tempi);
 								popuptext3.hiddenRecursive=false;
 								popuptext3.localPositionY=-230.0f;
@@ -1649,14 +1636,7 @@ public partial class Popup : MonoBehaviour {
 								popuptext2.text= Dravevia.TextHandler.GetString("saletimeremainingMess");
 								popuptext2.hiddenRecursive=false;
 								popuptext2.localPositionY=-200.0f;
-								int tempi=(PlayerProgress.SaleEndDate+1)*24*60*60;
-								DateTime dt=DateTime.Now;
-								int tempj=(dt.Year*10000+dt.Month*100+dt.Day)*24*60*60;
-								int tempk=dt.TimeOfDay.Hours*60*60;
-								int templ=dt.TimeOfDay.Minutes*60;
-								int tempm=dt.TimeOfDay.Seconds;
-								int mytot=tempj+tempk+templ+tempm;
-								tempi-=mytot;
+								int tempi=PlayerProgress.GetSaleSecondsLeft();
 								popuptext3.text=PlayerProgress.makeatimestring(tempi);
 								popuptext3.hiddenRecursive=false;
 								popuptext3.localPositionY=-250.0f;

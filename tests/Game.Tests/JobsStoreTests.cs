@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -215,6 +216,16 @@ public class JobsStoreTests
 		Assert.Empty(Host.errors);
 	}
 
+	// popuptext3 shows the time to the end of the config's SaleEndDate day, as taken a moment ago.
+	static void AssertSaleTimeLeftShown()
+	{
+		Match m = Regex.Match(Text("popuptext3"), @"^(\d+) days (\d\d):(\d\d):(\d\d)$");
+		Assert.True(m.Success, Text("popuptext3"));
+		int shown = ((int.Parse(m.Groups[1].Value) * 24 + int.Parse(m.Groups[2].Value)) * 60 + int.Parse(m.Groups[3].Value)) * 60 + int.Parse(m.Groups[4].Value);
+		DateTime end = DateTime.ParseExact(Dravevia.ConfigHandler.GetString("SaleEndDate"), "yyyyMMdd", null).AddDays(1);
+		Assert.InRange(shown - (end.ToUniversalTime() - DateTime.UtcNow).TotalSeconds, -1, 10);
+	}
+
 	[Fact]
 	public void SalePopupOnTheMapIsNotRepeatedAtOnce()
 	{
@@ -224,6 +235,10 @@ public class JobsStoreTests
 		Host.Run(1f);
 		Assert.Equal(Popup.popupid.PROMOTE_THE_SALE, Popup.comp.popupID);
 		Assert.Contains("Coins and tokens are on", GameRun.Texts());
+		AssertSaleTimeLeftShown();
+		GameRun.TapControl(Popup.comp.popupButton[0]);
+		Assert.Equal(Popup.popupid.STORE_MENU, Popup.comp.popupID);
+		AssertSaleTimeLeftShown();
 
 		GameRun.Tap("popupxbutton");
 		Host.Run(5f);
