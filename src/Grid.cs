@@ -212,6 +212,7 @@ public class Grid : MonoBehaviour
 		{
 			Sfx.instance.Play("select");
 			Example.comp.setUpFlurryAnalyticsEvent(clicked);
+			Popup2.comp.OpenURL(TextHandler.GetString("SDpromo" + code + "URLMess"));
 		};
 		return promo;
 	}

@@ -1414,6 +1414,7 @@ public class Popup2 : MonoBehaviour
 	}
 	public void OpenURL (string url)
 	{
+		Application.OpenURL(url);
 	}
 
     /// <summary>

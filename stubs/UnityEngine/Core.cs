@@ -29,6 +29,9 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { Runtime.loads.Add((name, false, null)); }
 
+		// Opens nothing here: logs the address and keeps it for the host.
+		public static void OpenURL(string url) { Host.openedURL = url; Debug.Log("OpenURL: " + url); }
+
 		public static void Quit()
 		{
 			foreach (MonoBehaviour b in Runtime.behaviours.ToArray()) if (b.awakened && !b.destroyed) Runtime.Call(b, "OnApplicationQuit");

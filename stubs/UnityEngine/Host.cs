@@ -12,6 +12,7 @@ namespace UnityEngine
 		public static readonly List<Exception> errors = new List<Exception>();
 		public static string resourcesPath = Path.Combine(AppContext.BaseDirectory, "Data");
 		public static bool hasQuit { get; internal set; }
+		public static string openedURL { get; internal set; }
 
 		public static string persistentDataPath
 		{
@@ -52,6 +53,7 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			Random.seed = 0;
 			hasQuit = false;
+			openedURL = null;
 			errors.Clear();
 		}
 	}

@@ -206,6 +206,7 @@ public class JobsServicesTests
 		int tokens = PlayerProgress.GetTokens();
 
 		GameRun.Tap("ratenowbutton");
+		Assert.Equal("market://details?id=" + AndroidUtils.bundleid, Host.openedURL);
 		Assert.Equal(tokens + 20, PlayerProgress.GetTokens());
 		Assert.False(Until(() => GameRun.Shown("ratenowbutton")));
 		Restart(save);
@@ -270,10 +271,12 @@ public class JobsServicesTests
 		Tap(Grid.comp.logoFacebook);
 		Assert.True(PlayerProgress.Getlikedonfacebook());
 		Assert.NotNull(Logged("FE_FACEBOOK_LIKE"));
+		Assert.Equal(Dravevia.TextHandler.GetString("SDfacebooklinkURLMess"), Host.openedURL);
 		Assert.False(OnScreen(Grid.comp.logoFacebook));
 		Tap(Grid.comp.logoTwitter);
 		Assert.True(PlayerProgress.Getfollowedontwitter());
 		Assert.NotNull(Logged("FE_TWITTER_FOLLOW"));
+		Assert.Equal(Dravevia.TextHandler.GetString("SDtwitterURLMess"), Host.openedURL);
 		Assert.False(OnScreen(Grid.comp.logoTwitter));
 
 		PlayerProgress.SetPromoOrSocial(1);
@@ -293,12 +296,14 @@ public class JobsServicesTests
 		Assert.False(OnScreen(g.PromoWBST));
 		var promos = new[] { g.PromoWBPC, g.PromoWBCW, g.PromoWBWS, g.PromoWBJS, g.PromoWBMJ, g.PromoOCCW };
 		string[] events = { "FE_PICTURECROSS_CLICKED", "FE_CROSSWORD_CLICKED", "FE_WORDSEARCH_CLICKED", "FE_JIGSAW_CLICKED", "FE_MAHJONG_CLICKED", "FE_OCCW_CLICKED" };
+		string[] pages = { "wbpc", "wbcw", "wbws", "wbjs", "wbmj", "occw" };
 		for (int i = 0; i < promos.Length; i++)
 		{
 			Assert.True(OnScreen(promos[i]));
 			Tap(promos[i]);
 			Assert.Equal(i + 1, Prime31.FlurryAnalytics.loggedEvents.Count);
 			Assert.NotNull(Logged(events[i]));
+			Assert.Equal("https://example.com/" + pages[i], Host.openedURL);
 		}
 		Assert.Contains("More Games", GameRun.Texts());
 		Assert.Empty(Host.errors);
