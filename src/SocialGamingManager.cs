@@ -3,13 +3,14 @@ using UnityEngine;
 
 /// <summary>
 /// Chooses the social gaming backend in Start, so system stays null until the first frame has run.
-/// No Google Play Games or GameCircle backend is in the game, so every build gets DummySocialGaming.
+/// A disabled setting gets DummySocialGaming; otherwise Android gets AndroidSocialGaming.
 /// </summary>
 public class SocialGamingManager : MonoBehaviour
 {
 	[System.Serializable]
 	public class Settings
 	{
+		public bool disabled;
 	}
 
 	static SocialGamingManager _instance;
@@ -34,7 +35,10 @@ public class SocialGamingManager : MonoBehaviour
 
 	IEnumerator Start()
 	{
-		_system = gameObject.AddComponent<DummySocialGaming>();
+		if (android.disabled)
+			_system = gameObject.AddComponent<DummySocialGaming>();
+		else
+			_system = gameObject.AddComponent<AndroidSocialGaming>();
 		_system.settings = android;
 
 		yield return null;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -304,33 +303,20 @@ public class JobsServicesTests
 		Assert.Empty(Host.errors);
 	}
 
-	// Keeps what the game reports. The game has no Play Games backend: every build gets the dummy system.
-	class ReportedAchievements : SocialGamingSystem
-	{
-		public readonly List<string> reports = new List<string>();
-
-		public override bool ReportAchievement(string id, float percent)
-		{
-			reports.Add(id + " " + percent);
-			return true;
-		}
-	}
-
 	[Fact]
 	public void Job39_AWonAchievementIsReportedToThePlatform()
 	{
 		GameRun.Play();
-		var platform = SocialGamingManager.instance.gameObject.AddComponent<ReportedAchievements>();
-		typeof(SocialGamingManager).GetField("_system", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, platform);
+		Social.reported.Clear();
 		CompleteFirstSection();
 		Tap(Popup.comp.popupButton[0]);
 		Assert.True(Until(() => Popup.comp.popupID == Popup.popupid.SHOW_SECTION_REWARD && !Popup.comp.popupButton[0].hidden, 10f));
-		Assert.Empty(platform.reports);
+		Assert.Empty(Social.reported);
 
 		Tap(Popup.comp.popupButton[0]);
 		Assert.True(Until(() => Popup.comp.popupID == Popup.popupid.ACHIEVEMENT_X_SECTIONS_FOUND));
 		Host.Run(1f);
-		Assert.Equal(new[] { "wbsd_ach_makingprogress 100" }, platform.reports);
+		Assert.Equal(new[] { ("wbsd_ach_makingprogress", 100.0) }, Social.reported);
 		Assert.Empty(Host.errors);
 	}
 

@@ -17,7 +17,7 @@ public class ServiceTests
 		go.AddComponent<VGLManager>().android = new VGLManager.Settings { disabled = disabled };
 		go.AddComponent<AMAManager>().google = new AMAManager.Settings { disabled = disabled, key = "ama" };
 		go.AddComponent<Common.UAdsManager>().android = new Common.UAdsManager.Settings { disabled = disabled };
-		go.AddComponent<SocialGamingManager>().android = new SocialGamingManager.Settings();
+		go.AddComponent<SocialGamingManager>().android = new SocialGamingManager.Settings { disabled = disabled };
 		var iap = go.AddComponent<IAPManager>();
 		iap.android = new IAPManager.Settings { disabled = disabled };
 		iap.onRequest = new IAPManager.OnRequestUnityEvent();
@@ -44,7 +44,7 @@ public class ServiceTests
 		Assert.IsType<AndroidAMA>(AMAManager.system);
 		Assert.IsType<Common.CommonUAds>(Common.UAdsManager.system);
 		Assert.IsType<GoogleV2IAP>(IAPManager.system);
-		Assert.IsType<DummySocialGaming>(SocialGamingManager.system);
+		Assert.IsType<AndroidSocialGaming>(SocialGamingManager.system);
 		Assert.Empty(Host.errors);
 	}
 
