@@ -589,6 +589,7 @@ public class Grid : MonoBehaviour
 			aimy = 170f;
 		if(aimy < -170f)
 			aimy = -170f;
+		Tutorials.lessonStatus[1] = 1;
 		Titles.comp.SwitchOnTitleBox(status, 81, cost, false, 0f, aimy);
 	}
 

@@ -480,6 +480,8 @@ public class Titles : MonoBehaviour {
 			{
 			
 				PlayerProgress.LastNumberFound = Grid.comp.answergiven;
+				if(Tutorials.lessonUserData[2] == 0)
+					Tutorials.lessonUserData[2] = 1;
 				//Mark successful entry
 			PlayerProgress.SetSolvedGridStatus(intToUseAsBase,(char)1,false);
 			//Remove Pencil Marks

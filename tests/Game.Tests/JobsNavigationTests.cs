@@ -57,6 +57,8 @@ public class JobsNavigationTests
 		int s = Enumerable.Range(0, 81).First(q => PlayerProgress.GetSolvedGridStatus(Cell(First, q)) == 0);
 		GameRun.Tap("square" + s);
 		GameRun.Tap("answertile" + (TextDataCreator.comp.getNumberAnswer(Cell(First, s)) - '1'));
+		Host.Run(1f);
+		GameRun.Tap("tutorialxbutton");
 		Host.Run(11f);
 		int coins = PlayerProgress.GetCoins(), time = PlayerProgress.getMainTime(), group = PlayerProgress.GetAorB();
 		Assert.True(coins > 0 && time >= 10);

@@ -73,6 +73,7 @@ public class JobsProgressTests
 		Host.Run(0.5f);
 		Assert.Equal(Quests.comp.findNameofValidQuestforSlotNum(0, false, false) + ": 1/20", Text(Popup.comp.questprogresstext1));
 		Host.Run(3f);
+		GameRun.Tap("tutorialxbutton");
 
 		PlayerProgress.SetHasBeatenQuest(0, PlayerProgress.SAVEEVERYTHING);
 		PlayerProgress.SetHasBeatenQuest(1, PlayerProgress.SAVEEVERYTHING);
@@ -103,7 +104,10 @@ public class JobsProgressTests
 	public void TenSquaresWinTheFirstAchievementShownOnTheAchievementsPage()
 	{
 		GameRun.Play();
-		Solve(10);
+		Solve(1);
+		Host.Run(1f);
+		GameRun.Tap("tutorialxbutton");
+		Solve(9);
 		Host.Run(2f);
 		Assert.Equal(1, PlayerProgress.GetAchievementWon(0));
 		Assert.Equal(0, PlayerProgress.GetAchievementWon(8));

@@ -92,14 +92,31 @@ public class JobsSettingsTests
 		Assert.Empty(Host.errors);
 	}
 
+	// Selects the first open square of the puzzle in view and places its right number.
+	static void PlaceARightNumber()
+	{
+		int corner = (int)Grid.comp.gridY * 171 + (int)Grid.comp.gridX;
+		int s = Enumerable.Range(0, 81).First(q => PlayerProgress.GetSolvedGridStatus(corner + q / 9 * 171 + q % 9) == 0);
+		GameRun.Tap("square" + s);
+		GameRun.Tap("answertile" + (TextDataCreator.comp.getNumberAnswer(corner + s / 9 * 171 + s % 9) - '1'));
+		Host.Run(1.5f);
+	}
+
 	[Fact]
-	public void MapTipShowsWhileHintsAreOnOnly()
+	public void TipsShowWhileHintsAreOnUntilLearned()
 	{
 		GameRun.Play();
+		PlaceARightNumber();
+		Assert.Equal(Tutorials.tutorialid.WIN_COINS1, Tutorials.comp.tutorialID);
+		Assert.True(GameRun.Shown("tutorialtext1"));
+		GameRun.Tap("tutorialxbutton");
+		PlaceARightNumber();
+		Assert.False(GameRun.Shown("tutorialtext1"));
+
 		Grid.comp.SetMapMode();
 		Host.Run(6f);
 		Assert.Equal(Tutorials.tutorialid.MAP_VIEW_NAVIGATION, Tutorials.comp.tutorialID);
-		Assert.Contains("Drag to move\naround the map.", GameRun.Texts());
+		Assert.Contains("Each square on the\nmap is a section.", GameRun.Texts());
 		GameRun.Tap("tutorialxbutton");
 		Assert.False(GameRun.Shown("tutorialtext1"));
 
@@ -109,6 +126,21 @@ public class JobsSettingsTests
 		PlayerProgress.Sethintson(1);
 		Host.Run(21f);
 		Assert.True(GameRun.Shown("tutorialtext1"));
+		GameRun.Tap("tutorialxbutton");
+		GameRun.TapAt(-314f + 9 * 34.7f, 317.3f - 8 * 34.7f);
+		Host.Run(0.5f);
+		Assert.False(Titles.comp.titleboxContainer.hidden);
+		GameRun.Tap("titleboxxButton");
+		Assert.True(Titles.comp.titleboxContainer.hidden);
+		Host.Run(41f);
+		Assert.False(Tutorials.comp.doingTutorial || GameRun.Shown("tutorialtext1"));
+
+		GameRun.Play();
+		PlayerProgress.Sethintson(0);
+		PlaceARightNumber();
+		PlayerProgress.Sethintson(1);
+		Host.Run(2f);
+		Assert.False(Tutorials.comp.doingTutorial || GameRun.Shown("tutorialtext1"));
 		Assert.Empty(Host.errors);
 	}
 }
