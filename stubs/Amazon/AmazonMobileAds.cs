@@ -2,6 +2,7 @@
 // for, a floating banner keeps its shown state, and a shown interstitial is dismissed a frame later.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace com.amazon.mas.cpt.ads
 {
@@ -52,12 +53,14 @@ namespace com.amazon.mas.cpt.ads
 
 		public LoadingStarted LoadAndShowFloatingBannerAd(Ad ad)
 		{
+			Debug.Log("Amazon Ads: banner shown");
 			SdkLater.Run(() => { shownBanner = ad; Fire(loaded, ad); });
 			return new LoadingStarted { BooleanValue = true };
 		}
 
 		public void CloseFloatingBannerAd(Ad ad)
 		{
+			Debug.Log("Amazon Ads: banner closed");
 			if (shownBanner == ad)
 				shownBanner = null;
 		}
@@ -83,7 +86,8 @@ namespace com.amazon.mas.cpt.ads
 				return new AdShown { BooleanValue = false };
 			interstitialReady = false;
 			Ad ad = interstitial;
-			SdkLater.Run(() => Fire(dismissed, ad));
+			Debug.Log("Amazon Ads: interstitial shown");
+			SdkLater.Run(() => { Debug.Log("Amazon Ads: interstitial closed"); Fire(dismissed, ad); });
 			return new AdShown { BooleanValue = true };
 		}
 	}

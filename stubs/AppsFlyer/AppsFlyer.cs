@@ -1,5 +1,6 @@
 // Stand-in for the AppsFlyer SDK for Unity (4.x): keeps its settings, the tracked events and the receipts.
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class AppsFlyer
 {
@@ -19,6 +20,7 @@ public static class AppsFlyer
 
 	public static void trackRichEvent(string eventName, Dictionary<string, string> eventValues)
 	{
+		Debug.Log("AppsFlyer: event " + eventName + " " + SdkLog.Params(eventValues));
 		events.Add(new KeyValuePair<string, Dictionary<string, string>>(eventName, new Dictionary<string, string>(eventValues)));
 	}
 }

@@ -30,8 +30,8 @@ namespace AudienceNetwork
 
 		public void Register(GameObject gameObject) { }
 		public void LoadAd() { SdkLater.Run(() => AdViewDidLoad?.Invoke()); }
-		public bool Show(double y) { isShown = true; return true; }
-		public void Dispose() { isShown = false; }
+		public bool Show(double y) { Debug.Log("Audience Network: banner shown"); isShown = true; return true; }
+		public void Dispose() { Debug.Log("Audience Network: banner closed"); isShown = false; }
 	}
 
 	public class InterstitialAd
@@ -46,7 +46,12 @@ namespace AudienceNetwork
 
 		public void Register(GameObject gameObject) { }
 		public void LoadAd() { SdkLater.Run(() => InterstitialAdDidLoad?.Invoke()); }
-		public bool Show() { SdkLater.Run(() => InterstitialAdDidClose?.Invoke()); return true; }
+		public bool Show()
+		{
+			Debug.Log("Audience Network: interstitial shown");
+			SdkLater.Run(() => { Debug.Log("Audience Network: interstitial closed"); InterstitialAdDidClose?.Invoke(); });
+			return true;
+		}
 	}
 
 	public class NativeAd

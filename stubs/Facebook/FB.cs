@@ -2,6 +2,7 @@
 // later, app events are kept.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Facebook.Unity
 {
@@ -36,6 +37,7 @@ namespace Facebook.Unity
 
 		public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
 		{
+			Debug.Log("Facebook: link shared: " + contentDescription);
 			shares.Add(contentDescription);
 			string postId = "post." + shares.Count;
 			SdkLater.Run(() => callback?.Invoke(new ShareResult { RawResult = "{\"postId\":\"" + postId + "\"}" }));
@@ -43,6 +45,7 @@ namespace Facebook.Unity
 
 		public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
 		{
+			Debug.Log("Facebook: app event " + logEvent + " value " + valueToSum + " " + SdkLog.Params(parameters));
 			appEvents.Add(new KeyValuePair<string, Dictionary<string, object>>(logEvent, parameters));
 		}
 	}

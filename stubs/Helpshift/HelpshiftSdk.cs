@@ -1,5 +1,6 @@
 // Stand-in for the Helpshift SDK for Unity: keeps the user, the meta data and what was asked to be shown.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Helpshift
 {
@@ -18,13 +19,13 @@ namespace Helpshift
 		public void updateMetaData(Dictionary<string, object> metaData) { meta = metaData; }
 		public int getNotificationCount(bool isAsync) { return 0; }
 
-		public void showFAQs() { shown = "FAQs"; }
+		public void showFAQs() { shown = "FAQs"; Debug.Log("Helpshift: " + shown + " shown, meta " + SdkLog.Params(meta)); }
 		public void showFAQsWithMeta(Dictionary<string, object> metaData) { meta = metaData; showFAQs(); }
-		public void showFAQSection(string sectionPublishId) { shown = "FAQ section " + sectionPublishId; }
+		public void showFAQSection(string sectionPublishId) { shown = "FAQ section " + sectionPublishId; Debug.Log("Helpshift: " + shown + " shown, meta " + SdkLog.Params(meta)); }
 		public void showFAQSectionWithMeta(string sectionPublishId, Dictionary<string, object> metaData) { meta = metaData; showFAQSection(sectionPublishId); }
-		public void showSingleFAQ(string questionPublishId) { shown = "FAQ " + questionPublishId; }
+		public void showSingleFAQ(string questionPublishId) { shown = "FAQ " + questionPublishId; Debug.Log("Helpshift: " + shown + " shown, meta " + SdkLog.Params(meta)); }
 		public void showSingleFAQWithMeta(string questionPublishId, Dictionary<string, object> metaData) { meta = metaData; showSingleFAQ(questionPublishId); }
-		public void showConversation() { shown = "conversation"; }
+		public void showConversation() { shown = "conversation"; Debug.Log("Helpshift: " + shown + " shown, meta " + SdkLog.Params(meta)); }
 		public void showConversationWithMeta(Dictionary<string, object> metaData) { meta = metaData; showConversation(); }
 	}
 }

@@ -2,6 +2,7 @@
 // ad closes a frame after it is shown (a rewarded video completes with a reward of 1 first).
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Prime31
 {
@@ -34,25 +35,26 @@ namespace Prime31
 			SdkLater.Run(() => { cached.Add(key); cachedEvent(); });
 		}
 
-		static void Show(string key, Action finished)
+		static void Show(string key, string what, Action finished)
 		{
 			cached.Remove(key);
-			SdkLater.Run(finished);
+			Debug.Log("Chartboost: " + what + " shown");
+			SdkLater.Run(() => { Debug.Log("Chartboost: " + what + " closed"); finished(); });
 		}
 
 		public static void cacheInterstitial(string location) { Cache("i:" + location, () => ChartboostAndroidManager.didCacheInterstitialEvent?.Invoke(location)); }
 		public static bool hasCachedInterstitial(string location) { return cached.Contains("i:" + location); }
-		public static void showInterstitial(string location) { Show("i:" + location, () => ChartboostAndroidManager.didFinishInterstitialEvent?.Invoke(location, "close")); }
+		public static void showInterstitial(string location) { Show("i:" + location, "interstitial at " + location, () => ChartboostAndroidManager.didFinishInterstitialEvent?.Invoke(location, "close")); }
 
 		public static void cacheMoreApps(string location) { Cache("m:" + location, () => ChartboostAndroidManager.didCacheMoreAppsEvent?.Invoke(location)); }
 		public static bool hasCachedMoreApps(string location) { return cached.Contains("m:" + location); }
-		public static void showMoreApps(string location) { Show("m:" + location, () => ChartboostAndroidManager.didFinishMoreAppsEvent?.Invoke(location, "close")); }
+		public static void showMoreApps(string location) { Show("m:" + location, "more apps at " + location, () => ChartboostAndroidManager.didFinishMoreAppsEvent?.Invoke(location, "close")); }
 
 		public static void cacheRewardedVideo(string location) { Cache("v:" + location, () => ChartboostAndroidManager.didCacheRewardedVideoEvent?.Invoke(location)); }
 		public static bool hasCachedRewardedVideo(string location) { return cached.Contains("v:" + location); }
 		public static void showRewardedVideo(string location)
 		{
-			Show("v:" + location, () => { ChartboostAndroidManager.didCompleteRewardedVideoEvent?.Invoke(1); ChartboostAndroidManager.didFinishRewardedVideoEvent?.Invoke(location, "close"); });
+			Show("v:" + location, "rewarded video at " + location, () => { ChartboostAndroidManager.didCompleteRewardedVideoEvent?.Invoke(1); ChartboostAndroidManager.didFinishRewardedVideoEvent?.Invoke(location, "close"); });
 		}
 	}
 }

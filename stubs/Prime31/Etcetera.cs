@@ -1,6 +1,7 @@
 // Stand-in for Prime31's Etcetera plugin for Android: toasts and scheduled notifications are kept, not shown.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Prime31
 {
@@ -23,11 +24,13 @@ namespace Prime31
 		public static int scheduleNotification(long secondsFromNow, string title, string subtitle, string tickerText, string extraData)
 		{
 			notifications[++lastNotification] = title + ": " + subtitle;
+			Debug.Log("Etcetera: notification " + lastNotification + " scheduled in " + secondsFromNow + " s: " + notifications[lastNotification]);
 			return lastNotification;
 		}
 
 		public static void cancelNotification(int notificationId)
 		{
+			Debug.Log("Etcetera: notification " + notificationId + " cancelled");
 			notifications.Remove(notificationId);
 		}
 	}

@@ -2,6 +2,7 @@
 // is filled a frame after it is fetched, and a displayed ad keeps its shown state until removed.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Prime31
 {
@@ -22,6 +23,7 @@ namespace Prime31
 
 		public static void logEvent(string eventName, Dictionary<string, string> parameters, bool isTimed)
 		{
+			Debug.Log("Flurry: event " + eventName + " " + SdkLog.Params(parameters));
 			loggedEvents.Add(new KeyValuePair<string, Dictionary<string, string>>(eventName, parameters));
 		}
 	}
@@ -55,12 +57,14 @@ namespace Prime31
 
 		public static void displayAd(string adSpace, FlurryAdPlacement adSize, long timeout)
 		{
+			Debug.Log("Flurry: ad shown in " + adSpace);
 			fetched.Remove(adSpace);
 			displayed.Add(adSpace);
 		}
 
 		public static void removeAd(string adSpace)
 		{
+			Debug.Log("Flurry: ad removed from " + adSpace);
 			displayed.Remove(adSpace);
 		}
 	}

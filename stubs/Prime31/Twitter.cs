@@ -2,6 +2,7 @@
 // status is kept and reported as sent.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Prime31
 {
@@ -34,6 +35,7 @@ namespace Prime31
 
 		public static void postStatusUpdate(string status, byte[] image)
 		{
+			Debug.Log("Twitter: status posted: " + status);
 			posts.Add(status);
 			SdkLater.Run(() => TwitterManager.requestDidFinishEvent?.Invoke(status));
 		}

@@ -2,6 +2,7 @@
 // a shown placement disappears a frame after it is shown, and the currency balance is kept here.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Prime31
 {
@@ -45,8 +46,9 @@ namespace Prime31
 
 		public static void showPlacementContent(string placement)
 		{
+			Debug.Log("Tapjoy: placement " + placement + " shown");
 			content.Remove(placement);
-			SdkLater.Run(() => TapjoyManager.contentDidDisappearEvent?.Invoke(placement));
+			SdkLater.Run(() => { Debug.Log("Tapjoy: placement " + placement + " closed"); TapjoyManager.contentDidDisappearEvent?.Invoke(placement); });
 		}
 
 		public static void getCurrencyBalance()

@@ -28,8 +28,9 @@ namespace UnityEngine.Advertisements
 		public static void Show(string zoneId = null, ShowOptions options = null)
 		{
 			Action<ShowResult> result = options == null ? null : options.resultCallback;
+			Debug.Log("Unity Ads: ad shown in zone " + zoneId);
 			isShowing = true;
-			SdkLater.Run(() => { isShowing = false; result?.Invoke(ShowResult.Finished); });
+			SdkLater.Run(() => { Debug.Log("Unity Ads: ad finished in zone " + zoneId); isShowing = false; result?.Invoke(ShowResult.Finished); });
 		}
 	}
 }
