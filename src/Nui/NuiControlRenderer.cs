@@ -42,16 +42,19 @@ public class NuiControlRenderer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Everything every renderer draws, back to front: the front-most is last.
+	/// Everything every renderer draws on the screen, back to front: the front-most is last. What
+	/// lies wholly outside the visible area (TouchBox.orthoSize, centred on the origin) is left out.
 	/// </summary>
 	public static List<Drawn> Screen() {
 		List<NuiControl> tree = NuiControl.TreeOrder();
+		Vector2 half = TouchBox.orthoSize / 2;
 		List<Drawn> screen = new List<Drawn>();
 		foreach (NuiControlRenderer r in renderers) {
 			List<Drawn> mine = new List<Drawn>();
 			foreach (NuiControl c in tree)
 				if (c.controlRenderer == r && !c.hidden) c.Draw(mine);
-			screen.AddRange(mine.OrderByDescending(d => d.depth));
+			screen.AddRange(mine.Where(d => d.rect.x < half.x && d.rect.x + d.rect.width > -half.x
+				&& d.rect.y < half.y && d.rect.y + d.rect.height > -half.y).OrderByDescending(d => d.depth));
 		}
 		return screen;
 	}

@@ -198,7 +198,8 @@ public class JobsProgressTests
 
 		GameRun.Boot(save);
 		Assert.Equal(4, PlayerProgress.GetTokens());
-		Assert.StartsWith("4 (", NuiControlRenderer.Screen().Last(d => d.name == "tokensText").text);
+		// The HUD is parked above the screen on the start screen: its text is read from the control.
+		Assert.StartsWith("4 (", Info.comp.tokensText.text);
 		Assert.Empty(Host.errors);
 	}
 
