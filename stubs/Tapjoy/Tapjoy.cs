@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 
 namespace Prime31
 {
@@ -49,8 +50,9 @@ namespace Prime31
 
 		public static void showPlacementContent(string placement)
 		{
+			Debug.Log("Tapjoy: placement " + placement + " shown");
 			content.Remove(placement);
-			SdkLater.Run(() => TapjoyManager.contentDidDisappearEvent?.Invoke(placement));
+			SdkLater.Run(() => { Debug.Log("Tapjoy: placement " + placement + " closed"); TapjoyManager.contentDidDisappearEvent?.Invoke(placement); });
 		}
 
 		public static void getCurrencyBalance()
