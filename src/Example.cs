@@ -282,7 +282,7 @@ public class Example : MonoBehaviour
 		TJManager.system.RequestCurrencyBalance();
 		StartCoroutine( RequestTJPoints() );
 		// The placement is requested again so it can be shown again.
-		TJManager.system.RequestPlacement(placementName);
+		StartCoroutine( Main.RequestTJPlacement(placementName) );
 		// Lifts the banner suppression that was set just before the placement was shown.
 		PlayerProgress.setsuppressbanners(0);
 	};

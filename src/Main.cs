@@ -71,15 +71,19 @@ public class Main : MonoBehaviour
 
         TJManager.system.RequestCurrencyBalance();
 
-        // The store's offerwall and the start screen's boot placement; one placement request at a time.
-        foreach (string placement in new string[] { "offerwall", "MainMenuAfterBootup" })
+        // The store's offerwall and the start screen's boot placement.
+        yield return StartCoroutine(RequestTJPlacement("offerwall"));
+        yield return StartCoroutine(RequestTJPlacement("MainMenuAfterBootup"));
+    }
+
+    // Tapjoy takes one placement request at a time: this one waits for the one before.
+    public static IEnumerator RequestTJPlacement(string placement)
+    {
+        while (TJManager.system.isRequestingPlacement)
         {
-            while (TJManager.system.isRequestingPlacement)
-            {
-                yield return null;
-            }
-            TJManager.system.RequestPlacement(placement);
+            yield return null;
         }
+        TJManager.system.RequestPlacement(placement);
     }
 
     IEnumerator VungleInit()

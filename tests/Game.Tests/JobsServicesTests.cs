@@ -355,8 +355,9 @@ public class JobsServicesTests
 
 		Tap(Popup.comp.popupButton[1]);
 		Assert.Equal(0, PlayerProgress.GetTokens());
-		// Each new reminder replaces the one before: the last of the standard set stays.
-		Assert.Equal("WBPC: We miss you! Come back and solve a puzzle.", Assert.Single(Prime31.EtceteraAndroid.notifications).Value);
+		// Each new reminder replaces the one before: the last of the standard set stays, in group B (sale on) the sale's.
+		string last = PlayerProgress.GetAorB() == 1 ? "Hurry, the offer ends in one hour!" : "We miss you! Come back and solve a puzzle.";
+		Assert.Equal("WBPC: " + last, Assert.Single(Prime31.EtceteraAndroid.notifications).Value);
 		Assert.Empty(Host.errors);
 	}
 
