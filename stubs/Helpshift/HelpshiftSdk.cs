@@ -19,13 +19,15 @@ namespace Helpshift
 		public void updateMetaData(Dictionary<string, object> metaData) { meta = metaData; }
 		public int getNotificationCount(bool isAsync) { return 0; }
 
-		public void showFAQs() { shown = "FAQs"; Debug.Log("Helpshift: " + shown + " shown, meta " + SdkLog.Params(meta)); }
+		public void showFAQs() { Show("FAQs"); }
 		public void showFAQsWithMeta(Dictionary<string, object> metaData) { meta = metaData; showFAQs(); }
-		public void showFAQSection(string sectionPublishId) { shown = "FAQ section " + sectionPublishId; Debug.Log("Helpshift: " + shown + " shown, meta " + SdkLog.Params(meta)); }
+		public void showFAQSection(string sectionPublishId) { Show("FAQ section " + sectionPublishId); }
 		public void showFAQSectionWithMeta(string sectionPublishId, Dictionary<string, object> metaData) { meta = metaData; showFAQSection(sectionPublishId); }
-		public void showSingleFAQ(string questionPublishId) { shown = "FAQ " + questionPublishId; Debug.Log("Helpshift: " + shown + " shown, meta " + SdkLog.Params(meta)); }
+		public void showSingleFAQ(string questionPublishId) { Show("FAQ " + questionPublishId); }
 		public void showSingleFAQWithMeta(string questionPublishId, Dictionary<string, object> metaData) { meta = metaData; showSingleFAQ(questionPublishId); }
-		public void showConversation() { shown = "conversation"; Debug.Log("Helpshift: " + shown + " shown, meta " + SdkLog.Params(meta)); }
+		public void showConversation() { Show("conversation"); }
 		public void showConversationWithMeta(Dictionary<string, object> metaData) { meta = metaData; showConversation(); }
+
+		void Show(string what) { shown = what; Debug.Log("Helpshift: " + shown + " shown, meta " + SdkLog.Params(meta)); }
 	}
 }
