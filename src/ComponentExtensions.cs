@@ -38,16 +38,14 @@ public static class ComponentExtensions
 	
 	public static T[] GetComponentsAbove<T>(this Component comp) where T : Component
 	{
-		// The result always has eight slots; unused slots stay null, and a ninth matching ancestor
-		// throws an index error.
-		T[] cs = new T[8];
-		int i = 0;
+		// One slot for each matching ancestor, nearest first.
+		System.Collections.Generic.List<T> cs = new System.Collections.Generic.List<T>();
 		for(Transform t = comp.transform.parent; t != null; t = t.parent)
 		{
 			T c = t.GetComponent<T>();
 			if (null != c)
-				cs[i++] = c;
+				cs.Add(c);
 		}
-		return cs;
+		return cs.ToArray();
 	}
 }

@@ -56,7 +56,7 @@ public class Data : MonoBehaviour
         }
 
         // Bundled assets are the fallback when there is no valid download or it lacks this name.
-        if (text == null)
+        if (text == null && dataAsset != null)
         {
             DataListAsset asset = null;
             switch (Toolbox.UnityPlatform.id)
@@ -82,12 +82,12 @@ public class Data : MonoBehaviour
                     asset = dataAsset.win == null ? dataAsset.iOS : dataAsset.win;
                     break;
                 case Toolbox.UnityPlatform.Id.UNKNOWN:
-                // For an unknown platform asset stays null and the GetTextAsset call below throws.
+                // For an unknown platform asset stays null and no text is found.
                 default:
                     break;
             }
 
-            TextAsset textAsset = asset.GetTextAsset(name);
+            TextAsset textAsset = asset == null ? null : asset.GetTextAsset(name);
             if (null == textAsset)
             {
             }

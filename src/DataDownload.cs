@@ -143,7 +143,7 @@ public class DataDownload : MonoBehaviour
     {
         string result = null;
 
-        if (_wadDic.ContainsKey(name))
+        if (_wadDic != null && _wadDic.ContainsKey(name))
         	result = _wadDic [name];
 
         return result;

@@ -59,6 +59,7 @@ public class Downloader : MonoBehaviour
 
 		// Cleared only after the handlers run, so inside them isDownloading is still true and
 		// Download returns false.
+		m_WWW.Dispose();
 		m_WWW = null;
 	}
 

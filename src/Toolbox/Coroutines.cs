@@ -13,6 +13,11 @@ namespace Toolbox
 		/// Host for coroutines started from static code, created once by the static constructor.
 		/// </summary>
 		public static MonoBehaviour surrogate { get { return _surrogate; } }
+
+		/// <summary>
+		/// A component that only hosts coroutines, since the engine adds no plain MonoBehaviour.
+		/// </summary>
+		public class Surrogate : MonoBehaviour { }
 		
 		// coroutines
 		
@@ -176,8 +181,9 @@ namespace Toolbox
 		static Coroutines()
 		{
 			GameObject g = new GameObject("[Toolbox.Coroutines.Surrogate]");
-			// Adding the plain MonoBehaviour base gives a component that only hosts coroutines.
-			_surrogate = g.AddComponent<MonoBehaviour>();
+			// Kept through scene loads, so the coroutines started on it later still run.
+			GameObject.DontDestroyOnLoad(g);
+			_surrogate = g.AddComponent<Surrogate>();
 		}
 	}
 }

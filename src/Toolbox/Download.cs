@@ -89,7 +89,7 @@ namespace Toolbox
 			if (null == _www)
 			{
 				GameObject go = new GameObject("[Toolbox.Download.Proxy]");
-				MonoBehaviour mb = go.AddComponent<MonoBehaviour>();
+				MonoBehaviour mb = go.AddComponent<Coroutines.Surrogate>();
 				mb.StartCoroutine(DownloadCoroutine(url, timeOut, context, action, go));
 			}
 		}

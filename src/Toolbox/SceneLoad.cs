@@ -49,7 +49,7 @@ namespace Toolbox
 			if( _asyncOperation == null )
 			{
 				GameObject      go = new GameObject( "[Toolbox.SceneLoad.Proxy]" );
-				MonoBehaviour proxy = go.AddComponent<MonoBehaviour>();
+				MonoBehaviour proxy = go.AddComponent<Coroutines.Surrogate>();
 				proxy.StartCoroutine( LoadCoroutine( scene, go ) );
 			}
 		}

@@ -96,7 +96,7 @@ namespace Toolbox
 				checksumFunc = DefaultChecksumFunc;
 			}
 
-			string[] split       = wad.Split( new[] { separator }, StringSplitOptions.RemoveEmptyEntries );
+			string[] split       = wad.Split( new[] { separator }, StringSplitOptions.None );
 			string   ver         = split[0];
 			var      count       = int.Parse( split[1] );
 			var      dic         = new Dictionary<string, string>( count + 1 );

@@ -96,6 +96,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
+			// As in Unity, the plain MonoBehaviour base is no component of its own: nothing is added.
+			if (componentType == typeof(MonoBehaviour)) { Debug.LogError("AddComponent asking for MonoBehaviour, which cannot be added"); return null; }
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.gameObject = this;
 			components.Add(c);
@@ -224,6 +226,11 @@ namespace UnityEngine
 			Runtime.coroutines.Add(c);
 			c.Advance();
 			return c;
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine != null) routine.done = true;
 		}
 
 		public void StopAllCoroutines()

@@ -72,7 +72,7 @@ public class ToolboxTests
 		Assert.Equal("root|[UnityEngine.AudioSource]", child.GetPath());
 		Assert.Same(rootSound, childSound.GetComponentAbove<AudioSource>());
 		Assert.Null(rootSound.GetComponentAbove<AudioSource>());
-		Assert.Equal(new[] { rootSound }, childSound.GetComponentsAbove<AudioSource>().Where(c => c != null));
+		Assert.Equal(new[] { rootSound }, childSound.GetComponentsAbove<AudioSource>());
 		root.SetLayerRecursively(5);
 		Assert.Equal(new[] { 5, 5, 0 }, new[] { root.layer, child.layer, off.layer });
 
@@ -129,7 +129,7 @@ public class ToolboxTests
 	public void CoroutineHelpersActAfterFramesTimeConditionOrInnerCoroutine()
 	{
 		Host.Reset();
-		MonoBehaviour host = new GameObject("host").AddComponent<MonoBehaviour>();
+		MonoBehaviour host = new GameObject("host").AddComponent<Coroutines.Surrogate>();
 		var log = new List<string>();
 		var ts = new List<float>();
 		bool ready = false;
