@@ -109,7 +109,8 @@ namespace Dravevia {
 		public static float GetFloat(string key, int index) {
 			string sKey = GetString(key, index);
 			float fValue = 0f;
-			float.TryParse(sKey, out fValue);
+			// The config is written with a dot, whatever the device's language.
+			float.TryParse(sKey, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 			return fValue;
 		}
 		

@@ -22,6 +22,7 @@ namespace Dravevia
 			int index = 1;
             m_Dictionary = new Dictionary<string, string>();
             m_DictionaryList = new List<Dictionary<string, string>>(1);
+            m_LastDictionary = null;
 
             if (file == null)
             {
@@ -40,7 +41,7 @@ namespace Dravevia
                 {
                     continue;
                 }
-                string[] words = line.Split(new[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] words = line.Split(new[] { '\t' }, System.StringSplitOptions.None);
                 int numberColumns = words.Length;
                 if (numberColumns > 1)
                 {
@@ -100,6 +101,7 @@ namespace Dravevia
 			int index = 1;
             m_Dictionary = new Dictionary<string, string>();
             m_DictionaryList = new List<Dictionary<string, string>>(1);
+            m_LastDictionary = null;
 
             // New technique for parsing the text file.
             // Do not call this at runtime, it is very slow.
@@ -112,7 +114,7 @@ namespace Dravevia
                 {
                     continue;
                 }
-                string[] words = line.Split(new[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] words = line.Split(new[] { '\t' }, System.StringSplitOptions.None);
                 int numberColumns = words.Length;
                 if (numberColumns > 1)
                 {
