@@ -179,7 +179,7 @@ public class FrontEnd : MonoBehaviour {
             if (PlayerProgress.promoWBST == 1)
                 c++;
 
-            // Starting X is chosen so the visible row is roughly centred on zero. With 1, 6 or 7
+            // Starting X is chosen so the visible row is roughly centred on zero. With 6 or 7
             // icons the defaults of -300 and 120 are kept.
             if (c == 5)
             {
@@ -197,6 +197,10 @@ public class FrontEnd : MonoBehaviour {
             {
                 xval = -65;
                 xval2 = 130;
+            }
+            if (c == 1)
+            {
+                xval = 0;
             }
 
 

@@ -564,18 +564,16 @@ public class Info : MonoBehaviour
     }
 
     /// <summary>
-    /// Meant to be called each frame. It does nothing while a popup is open, and at 4 units per
-    /// second the hint reaches 2 after about half a second of no popup.
+    /// Meant to be called each frame. It does nothing while a popup is open or no hint is in
+    /// progress, and at 4 units per second the hint reaches 2 after about half a second of no popup.
     /// </summary>
     public void DealWithHint()
     {
         // process it but we have to do it over a few frames
 
-        if (!Popup.comp.doingPopup)
+        if (!Popup.comp.doingPopup && hintState > 0)
         {
             hintState += Time.deltaTime * 4;
-            // This also fires when hintState is zero, since the code does not check for an active
-            // hint first.
             if (hintState >= 2.0f)
             {
                 hintState = 0;
@@ -650,7 +648,7 @@ public class Info : MonoBehaviour
                 // animate visually
                 cs += 1;
             }
-            if (coins - cs >= 100)
+            if (coins - cs >= 100 || coins < cs)
             {
                 // too much the difference - force now
                 cs = coins;

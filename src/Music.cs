@@ -19,6 +19,11 @@ public class Music : MonoBehaviour
 
     private float _volumeScale = 1;
 
+    /// <summary>
+    /// Set by Stop and Pause, so Update starts no new track until Play or Resume.
+    /// </summary>
+    private bool _halted = false;
+
     #region Monobehaviours
 
     private void Awake()
@@ -55,13 +60,14 @@ public class Music : MonoBehaviour
         // Volume is re-read from the settings on every play, so changes there take effect.
         SetVolume();
 
+        _halted = false;
         _audioSource.Play();
     }
 	
     private void PlayRandom()
     {
         // randoimizer is inclusive to min, exclusive on max
-        int newClipNum = UnityEngine.Random.Range(0, clips.objects.Length-1);
+        int newClipNum = UnityEngine.Random.Range(0, clips.objects.Length);
 
         // if new clip is same as old play next one
         if ( newClipNum == _currentClipNum )
@@ -96,8 +102,9 @@ public class Music : MonoBehaviour
     
 	void Update() 
 	{
-        // Whenever nothing is playing, a new random track starts on this frame.
-        if ( ! _audioSource.isPlaying )
+        // Whenever nothing is playing and the music is not stopped or paused, a new random track
+        // starts on this frame.
+        if ( ! _halted && ! _audioSource.isPlaying )
         {
             PlayRandom();
         }
@@ -105,17 +112,20 @@ public class Music : MonoBehaviour
 	
 	public void Stop ()
 	{
+		_halted = true;
 		_audioSource.Stop();
 	}
 
     public void Pause()
     {
+        _halted = true;
         _audioSource.Pause();
     }
 
     public void Resume()
     {
         SetVolume();
+        _halted = false;
 
         _audioSource.Play();
     }

@@ -690,10 +690,11 @@ public class PlayerProgress {
 		// from PencilMarks.
 		if (NeedtoSave == SAVEEVERYTHING)
 		{
+			int editedgrid = whichgridtosave;
             for (int i = 0; i < MAXMINIPUZZLES; i++)
 			{
 				// PrepareGridBitWise and the key names read the grid index from this shared
-				// static. After the loop it is left at 360.
+				// static. After the loop it is set back to the grid being edited.
 				whichgridtosave = i;
 
 				// prepare the bit wise answers for saving as ints
@@ -716,10 +717,11 @@ public class PlayerProgress {
 					PlayerPrefs.SetInt(temp,PencilMarksBitWise[whichgridtosave*23+j]);
 				}
 			}
+			whichgridtosave = editedgrid;
 		}
 
 		// SAVEEVERYTHING contains this bit as well, so after a full save this block runs again for
-		// whichgridtosave (360 after the loop above).
+		// whichgridtosave, the grid being edited, with its pencil marks packed.
 		if ( (NeedtoSave & SAVE_JUSTONEPUZZLE) != 0)
 		{
 			if(whichgridtosave>=0 && whichgridtosave<MAXMINIPUZZLES)

@@ -1818,10 +1818,10 @@ public partial class Popup : MonoBehaviour {
 								}
 								
 								if(!updatedRewards) {
-									// Below 10 the reward means that many tokens times 10. At 10
-									// or above it means coins.
+									// Below 10 the reward means that many tokens, as the bubble
+									// shows. At 10 or above it means coins.
 									if(sectionreward<10) {
-										PlayerProgress.GiveTokens(sectionreward*10);
+										PlayerProgress.GiveTokens(sectionreward);
 									} else {
 										PlayerProgress.IncreaseCoins(sectionreward);
 										PlayerProgress.SetCoinsShowing(PlayerProgress.GetCoins() );

@@ -531,7 +531,7 @@ public class TextDataCreator : MonoBehaviour
 			break;
 			
 			case Quests.questType.FINDATROPHY: // if all trophies have not been found!
-				localData = 50 - PlayerProgress.GetNumberOfTrophiesOwned ();
+				localData = 45 - PlayerProgress.GetNumberOfTrophiesOwned ();
 				if (localData < required)
 				{
 					return false;

@@ -9,7 +9,7 @@ public class JobsPuzzleTests
 	static int Cell(int s) { return ((int)Grid.comp.gridY + s / 9) * 171 + (int)Grid.comp.gridX + s % 9; }
 	static char Answer(int s) { return TextDataCreator.comp.getNumberAnswer(Cell(s)); }
 	static bool Solved(int s) { return PlayerProgress.GetSolvedGridStatus(Cell(s)) != 0; }
-	static int Open(int after = -1) { return Enumerable.Range(after + 1, 80 - after).First(s => !Solved(s)); }
+	internal static int Open(int after = -1) { return Enumerable.Range(after + 1, 80 - after).First(s => !Solved(s)); }
 	static string Digit(int s) { return NuiControlRenderer.Screen().Where(d => d.name == "digit" + s).Select(d => d.text).FirstOrDefault(); }
 
 	// Selects square s and taps the tile of digit n.
@@ -114,6 +114,11 @@ public class JobsPuzzleTests
 		Assert.Equal(string.Concat(new[] { n, other }.OrderBy(c => c).Select(c => c + " ")), Grid.comp.pencils[t].text);
 		GameRun.Tap("answertile" + (other - '1'));
 		Assert.Equal(n + " ", Grid.comp.pencils[t].text);
+
+		// A full save writes the open grid's marks to that grid alone: the last grid's stay empty.
+		PlayerProgress.SetToSaveEverything();
+		Host.Step();
+		Assert.All(Enumerable.Range(0, 23), j => Assert.Equal(0, PlayerPrefs.GetInt("PencilMarksBitWise360A" + j)));
 
 		// t shares its row with s, so the pen entry of n on s clears n from t.
 		GameRun.Tap("PenButton");
@@ -295,10 +300,12 @@ public class JobsPuzzleTests
 		FillAllBut(s);
 		Enter(s, Answer(s));
 		Host.Run(1f);
+		int before = PlayerProgress.GetTokens();
 		GameRun.TapControl(Popup.comp.popupButton[0]);
 		Host.Run(6f);
-		// Section 162 pays a token reward, so the video is offered.
+		// Section 162 pays a token reward, the tokens its bubble shows, so the video is offered.
 		int tokens = PlayerProgress.GetTokens();
+		Assert.Equal(before + int.Parse(Popup.comp.TreasureBoxBubbleText1.text), tokens);
 		GameRun.Tap("rewardwatchadvertButton");
 		Host.Run(1f);
 		Assert.Equal(tokens + PlayerProgress.GetVungleRewardScreenRewardTokens(), PlayerProgress.GetTokens());

@@ -246,14 +246,17 @@ public class JobsStoreTests
 	}
 
 	[Fact]
-	public void DoublerAdvertShowsOnceEnoughCoinsAreSpent()
+	public void DoublerAdvertShowsAtAShowANumberOnceEnoughCoinsAreSpent()
 	{
 		GameRun.Play();
-		PlayerProgress.SpendCoins(30);
+		PlayerProgress.SpendCoins(40);
 		Host.Run(1f);
 		Assert.False(Popup.comp.doingPopup);
 
-		PlayerProgress.SpendCoins(10);
+		// Past the 30 coins of the first advert, the next Show a number brings it (its help seen before).
+		PlayerProgress.setShowHintPopup();
+		GameRun.Tap("square" + JobsPuzzleTests.Open());
+		GameRun.Tap("RevealALetterButton");
 		Host.Run(1f);
 		Assert.Equal(Popup.popupid.SPECIALS_ADVERT, Popup.comp.popupID);
 		GameRun.TapControl(Popup.comp.popupButton[0]);
