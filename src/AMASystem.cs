@@ -110,11 +110,13 @@ public abstract class AMASystem : MonoBehaviour
         // The flags are updated before the callback, so the callback sees the final state.
         isLoadingBanner = false;
         isShowingBanner = success;
-        if (_loadBannerAction != null)
-        {
-            _loadBannerAction(success);
-        }
+        // Cleared before the callback, so a load the callback starts keeps its own.
+        Action<bool> action = _loadBannerAction;
         _loadBannerAction = null;
+        if (action != null)
+        {
+            action(success);
+        }
     }
 
     protected void REMOVE_BANNER()
@@ -145,11 +147,12 @@ public abstract class AMASystem : MonoBehaviour
         {
         }
         isLoadingInterstitial = false;
-        if (_loadInterstitialAction != null)
-        {
-            _loadInterstitialAction(success);
-        }
+        Action<bool> action = _loadInterstitialAction;
         _loadInterstitialAction = null;
+        if (action != null)
+        {
+            action(success);
+        }
     }
 
     protected void SHOW_INTERSTITIAL_BEGIN(Action action)
@@ -166,13 +169,14 @@ public abstract class AMASystem : MonoBehaviour
         if (settings.infoLogging)
         {
         }
-        // The flag is cleared before the callback runs, so the callback can start another
-        // interstitial.
+        // The flag and the callback are cleared before the callback runs, so the callback can
+        // start another interstitial.
         isShowingInterstitial = false;
-        if (_showInterstitialAction != null)
-        {
-            _showInterstitialAction();
-        }
+        Action action = _showInterstitialAction;
         _showInterstitialAction = null;
+        if (action != null)
+        {
+            action();
+        }
     }
 }

@@ -83,20 +83,12 @@ public class AndroidCB : CommonCB
         Action done = null;
 
         Action<string, string> onFinished = (string loc, string s) => {
-            // Only "close" ends the show; "dismiss" and "click" keep the handler subscribed.
-            if (s == "dismiss")
-            {
-            }
-            else
-            if (s == "close")
+            // The first of "dismiss", "close" and "click" ends the show and unsubscribes.
+            if (s == "dismiss" || s == "close" || s == "click")
             {
                 done();
 
                 SHOW_MORE_APPS_END();
-            }
-            else
-            if (s == "click")
-            {
             }
         };
 

@@ -76,8 +76,8 @@ public class FacebookWBCW : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every event is logged with the last purchased price tier as its value, whatever the event
-	/// name; duplicate parameter keys make Dictionary.Add throw.
+	/// A purchase is logged with the last purchased price tier as its value, other events with no
+	/// value; duplicate parameter keys make Dictionary.Add throw.
 	/// </summary>
 	public void LogEvent(string eventName, FAA.EventParameters eventParams){
 		var data = new Dictionary<string, object>();
@@ -87,7 +87,7 @@ public class FacebookWBCW : MonoBehaviour {
 		if (0 == string.Compare (eventName, "FE_PURCHASE_MADE")) {
 			FB.LogAppEvent(eventName, (float)PlayerProgress.lastPurchasedIAPTier, data );
 		} else {
-			FB.LogAppEvent(eventName, (float)PlayerProgress.lastPurchasedIAPTier, data);
+			FB.LogAppEvent(eventName, null, data);
 		}
 	}
 }

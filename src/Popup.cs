@@ -248,10 +248,12 @@ public partial class Popup : MonoBehaviour
     {
         setSpecialBackgroundFlag = false;
         backToMapModeFlag = false;
-        FAARewards.onRewardGiven += delegate ()
-        {
-            GivePlayerFlurryReward();
-        };
+        FAARewards.onRewardGiven += GivePlayerFlurryReward;
+    }
+
+    void OnDestroy()
+    {
+        FAARewards.onRewardGiven -= GivePlayerFlurryReward;
     }
 
 

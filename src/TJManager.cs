@@ -68,6 +68,8 @@ public class TJManager : MonoBehaviour
 		TJManager.Config config = iOS;
 		#elif UNITY_ANDROID
 		TJManager.Config config = android;
+		#else
+		TJManager.Config config = editor;
 		#endif
 		
 		GameObject.Destroy(this.GetComponent<EditorTJ>());
@@ -83,6 +85,8 @@ public class TJManager : MonoBehaviour
 			_system = this.gameObject.AddComponent<iOSTJ>();
 			#elif UNITY_ANDROID
 			_system = this.gameObject.AddComponent<AndroidTJ>();
+			#else
+			_system = this.gameObject.AddComponent<EditorTJ>();
 			#endif
 			
 			_system.config = config;

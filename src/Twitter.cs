@@ -23,6 +23,7 @@ public class Twitter : MonoBehaviour
 	private byte[] puzzleImg;
 	private WWW puzzleImgWWW;
 	private byte[] tweetImage;
+	private Coroutine tweetWaiting;
 
 	
 	/// <summary>
@@ -140,8 +141,10 @@ public class Twitter : MonoBehaviour
 		else // TWEETS WILL BE IGNORED IF NOT LOGGED IN
 		{
 			Prime31.TwitterAndroid.showLoginDialog(false); //PUT USER INTO LOGIN PROCESS
-			// Polls once per frame until logged in, then posts the image captured at this call.
-			StartCoroutine(tweetWhenLoggedIn(tweet, tweetImage));
+			// Polls once per frame until logged in, then posts the image captured at this call. A
+			// share made while an earlier one still waits replaces it, so one tweet is posted.
+			if(tweetWaiting != null) StopCoroutine(tweetWaiting);
+			tweetWaiting = StartCoroutine(tweetWhenLoggedIn(tweet, tweetImage));
 		}
 	}
 	IEnumerator tweetWhenLoggedIn(string tweet, byte[] tweetImg)

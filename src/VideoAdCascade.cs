@@ -50,6 +50,11 @@ public class VideoAdCascade : MonoBehaviour
 	
 		InitNextAdToPlay();
 	}
+
+	void OnDestroy()
+	{
+		VGLSystem.onAdPlayed -= VGLCompleteAction;
+	}
 	
 	public void SetVideoOnCompleteAction(Action action)
 	{

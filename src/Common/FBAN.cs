@@ -50,6 +50,7 @@ namespace Common
 			public string			placement;
 			public AdState			state;
 			public BannerPosition	bannerPosition;
+			public AdSize			bannerSize;
 
 			public AudienceNetwork.AdView banner;
 			public InterstitialAd interstitial;
@@ -134,6 +135,7 @@ namespace Common
 			ad.state        = AdState.Loading;
 			ad.banner       = new AudienceNetwork.AdView(placement, bannerSize);
 			ad.bannerPosition = bannerPosition;
+			ad.bannerSize   = bannerSize;
 
 			ads.Add(ad);
 
@@ -147,6 +149,7 @@ namespace Common
 			
 			ad.banner.AdViewDidFailWithError = delegate(string error)
 			{
+				ad.banner.Dispose();
 				ads.Remove(ad);
 
 				LOAD_BANNER_END(false);
@@ -194,7 +197,7 @@ namespace Common
 			Ad ad = FindBannerAd(placement);
 			double posY = 0;
 			if (ad.bannerPosition == BannerPosition.Bottom) {
-				double height = bannerSize == AdSize.BANNER_HEIGHT_90 ? 90 : 50;
+				double height = ad.bannerSize == AdSize.BANNER_HEIGHT_90 ? 90 : 50;
 				posY = AdUtility.convert(Screen.height) - height;
 			}
 			

@@ -102,6 +102,8 @@ public class AndroidFAA : FAASystem
 		{
 			FlurryAnalytics.logEvent(eventName, parameters, isTimed);
 		}
+
+        numQueuedEvends++;
 	}
 
 	public override void EndTimedEvent(string eventName)
@@ -132,6 +134,7 @@ public class AndroidFAA : FAASystem
         if(!_sessionActive)
         {
             FlurryAnalytics.startSession(_key, false);
+            _sessionActive = true;
         }
     }
 
@@ -334,6 +337,7 @@ public class AndroidFAA : FAASystem
 		if(type == FAA.AdType.BannerCenter)     return FlurryAdPlacement.BannerCenter;
 	    if(type == FAA.AdType.BannerTop)        return FlurryAdPlacement.BannerTop;
 	    if(type == FAA.AdType.BannerBottom)     return FlurryAdPlacement.BannerBottom;
+	    if(type == FAA.AdType.Fullscreen)       return FlurryAdPlacement.FullScreen;
 	    
 	    return FlurryAdPlacement.BannerBottom;
 	}

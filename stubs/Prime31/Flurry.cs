@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Prime31
 {
-	public enum FlurryAdPlacement { BannerTop, BannerBottom, BannerCenter }
+	public enum FlurryAdPlacement { BannerTop, BannerBottom, BannerCenter, FullScreen }
 
 	public static class FlurryAnalytics
 	{
