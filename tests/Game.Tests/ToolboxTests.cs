@@ -8,7 +8,7 @@ using Toolbox;
 using UnityEngine;
 using Xunit;
 
-// Job 49: the Toolbox and extension helpers on the engine stand-in (TextWad is in TextDataTests).
+// The Toolbox and extension helpers on the engine stand-in (TextWad is in TextDataTests).
 public class ToolboxTests
 {
 	[Fact]

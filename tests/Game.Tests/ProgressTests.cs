@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 16-22 of issue 10 (trophies, quests, achievements, stats, daily reward, free tokens, coin gift), played through the Player's scenes.
-public class JobsProgressTests
+// Trophies, quests, achievements, stats, the daily reward, free tokens and the coin gift, played through the Player's scenes.
+public class ProgressTests
 {
 	// Flat index of square s of the first puzzle (section 9,8) in the solved-status sheet.
 	static int Cell(int s) { return (8 * 9 + s / 9) * 171 + 9 * 9 + s % 9; }

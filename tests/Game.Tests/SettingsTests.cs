@@ -5,8 +5,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 40, 41 and 44: the settings page, the help/credits/notices pages and the tips gated by the hints setting.
-public class JobsSettingsTests
+// The settings page, the help/credits/notices pages and the tips gated by the hints setting.
+public class SettingsTests
 {
 	static void Drag(Vector2 from, Vector2 to)
 	{

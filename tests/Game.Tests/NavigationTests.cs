@@ -4,10 +4,10 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Issue 10 jobs 1-6 and 45-47: boot, saving, the start screen, the map, pause, main menu and the back key.
-public class JobsNavigationTests
+// Boot, saving, the start screen, the map, pause, main menu and the back key.
+public class NavigationTests
 {
-	const int First = 8 * 19 + 9;   // the first puzzle, PlayerProgress.firstpuzzleX/Y
+	static readonly int First = PlayerProgress.firstpuzzleY * 19 + PlayerProgress.firstpuzzleX;
 
 	static void TapText(string text)
 	{

@@ -4,9 +4,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 32-39, 42, 43 and 48 of issue 10: adverts, the social and promotion buttons, the help FAQ, reminders and
+// Adverts, the social and promotion buttons, the help FAQ, reminders and
 // analytics, through the game as the Player joins it.
-public class JobsServicesTests
+public class ServicesInPlayTests
 {
 	// Square s (row*9 + column) of the first puzzle, map column 9 row 8, on the 171x171 sheet.
 	static int Cell(int s) { return (8 * 9 + s / 9) * 171 + 9 * 9 + s % 9; }
@@ -82,7 +82,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job32_PlayShowsTheBootInterstitialOnceARun()
+	public void PlayShowsTheBootInterstitialOnceARun()
 	{
 		GameRun.Boot();
 		// The boot advert waits for more than one section started.
@@ -106,14 +106,14 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job32_AnInterstitialFollowsASectionReward()
+	public void AnInterstitialFollowsASectionReward()
 	{
 		GameRun.Play();
 		Host.Run(31f);
 		CompleteFirstSection();
 		Tap(Popup.comp.popupButton[0]);
 		Assert.True(Until(() => Popup.comp.popupID == Popup.popupid.SHOW_SECTION_REWARD && !Popup.comp.popupButton[0].hidden, 10f));
-		// The achievement and quest popups the section also queued belong to other jobs.
+		// The achievement and quest popups the section also queued belong to other tests.
 		for (int i = 0; i < Popup.popupQueue.Length; i++)
 			Popup.popupQueue[i] = Popup.popupid.NONE;
 
@@ -128,7 +128,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job32_AMistakeSoonAfterAnotherAtNoStarsShowsAnInterstitial()
+	public void AMistakeSoonAfterAnotherAtNoStarsShowsAnInterstitial()
 	{
 		GameRun.Play();
 		Host.Run(31f);
@@ -152,7 +152,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job33_BannersTakeTurnsOnceTheFirstPuzzleIsBeatenAndGoWithNoAds()
+	public void BannersTakeTurnsOnceTheFirstPuzzleIsBeatenAndGoWithNoAds()
 	{
 		GameRun.Play();
 		Assert.False(Until(BannerShowing, 31f));
@@ -170,7 +170,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job34_MoreGamesShowsChartboostsPageAndComesBackToThePause()
+	public void MoreGamesShowsChartboostsPageAndComesBackToThePause()
 	{
 		GameRun.Play();
 		GameRun.Tap("pauseButton");
@@ -188,7 +188,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job35_RatingTheAppPaysTwentyTokensAndIsNotAskedAgain()
+	public void RatingTheAppPaysTwentyTokensAndIsNotAskedAgain()
 	{
 		string save = GameRun.Boot();
 		// The game's threshold, a static it sets once a process; with hints off no tip holds the prompt back.
@@ -214,7 +214,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job36_SharingACompletedSectionPaysTokens()
+	public void SharingACompletedSectionPaysTokens()
 	{
 		GameRun.Play();
 		CompleteFirstSection();
@@ -261,7 +261,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job37_TheStartScreenAsksForALikeAndAFollowUntilGiven()
+	public void TheStartScreenAsksForALikeAndAFollowUntilGiven()
 	{
 		GameRun.Boot();
 		Assert.False(OnScreen(Grid.comp.logoFacebook) || OnScreen(Grid.comp.logoTwitter));
@@ -286,7 +286,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job38_TheOtherStartsShowTheCrossPromotionRow()
+	public void TheOtherStartsShowTheCrossPromotionRow()
 	{
 		StartScreenAfterTheFirstSection(1);
 		Grid g = Grid.comp;
@@ -309,7 +309,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job39_AWonAchievementIsReportedToThePlatform()
+	public void AWonAchievementIsReportedToThePlatform()
 	{
 		GameRun.Play();
 		Social.reported.Clear();
@@ -326,7 +326,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job42_HelpOnThePauseOpensTheFaqWithThePlayersDetails()
+	public void HelpOnThePauseOpensTheFaqWithThePlayersDetails()
 	{
 		GameRun.Play();
 		Helpshift.HelpshiftSdk helpshift = Helpshift.HelpshiftSdk.getInstance();
@@ -343,7 +343,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job43_RunningOutOfTokensLeavesAReminderScheduled()
+	public void RunningOutOfTokensLeavesAReminderScheduled()
 	{
 		GameRun.Play();
 		Prime31.EtceteraAndroid.notifications.Clear();
@@ -377,7 +377,7 @@ public class JobsServicesTests
 	}
 
 	[Fact]
-	public void Job48_EventsGoToAnalyticsWithThePlayerAndTheABGroup()
+	public void EventsGoToAnalyticsWithThePlayerAndTheABGroup()
 	{
 		string save = GameRun.Boot();
 		Assert.Equal("YOUR_FLURRY_KEY", Prime31.FlurryAnalytics.apiKey);

@@ -5,8 +5,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 23-31 (issue 10): the store, purchases, restores, free tokens, server rewards, sales and offers, the doubler advert.
-public class JobsStoreTests
+// The store, purchases, restores, free tokens, server rewards, sales and offers, the doubler advert.
+public class StoreTests
 {
 	const string Doubler = "wbsd.iap.special.coindoubler", NoAds = "wbsd.iap.special.removeads";
 
@@ -255,7 +255,7 @@ public class JobsStoreTests
 
 		// Past the 30 coins of the first advert, the next Show a number brings it (its help seen before).
 		PlayerProgress.setShowHintPopup();
-		GameRun.Tap("square" + JobsPuzzleTests.Open());
+		GameRun.Tap("square" + PuzzleTests.Open());
 		GameRun.Tap("RevealALetterButton");
 		Host.Run(1f);
 		Assert.Equal(Popup.popupid.SPECIALS_ADVERT, Popup.comp.popupID);

@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7-15 of issue 10: playing a section, its hints, reset, trophies, completion, the reward video and the replay.
-public class JobsPuzzleTests
+// Playing a section, its hints, reset, trophies, completion, the reward video and the replay.
+public class PuzzleTests
 {
 	// Sheet cell and answer of square s of the open puzzle.
 	static int Cell(int s) { return ((int)Grid.comp.gridY + s / 9) * 171 + (int)Grid.comp.gridX + s % 9; }
