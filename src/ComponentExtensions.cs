@@ -6,7 +6,7 @@ public static class ComponentExtensions
 	{
 		// Clone keeps the source's local transform values, then parents it and overwrites only the
 		// local position, so rotation and scale are interpreted relative to the new parent.
-		T newComp = (T)GameObject.Instantiate<T>(comp);
+		T newComp = GameObject.Instantiate<T>(comp);
 		newComp.transform.parent = parent;
 		newComp.transform.localPosition = localPosition;
 		return newComp;

@@ -1097,16 +1097,16 @@ public static string systemLanguage
 
    	public void ReloadConfig()
 		{
-		string bob;
+		string configName;
   
 		// 0 selects the A config. Any other value selects the B config.
 		if (PlayerProgress.GetAorB() == 0) {
-			bob = "config";
+			configName = "config";
 		} else {
-			bob = "config_B";
+			configName = "config_B";
 		}
 
-		string config = Data.instance.GetText(bob);		
+		string config = Data.instance.GetText(configName);		
  		
 		Dravevia.ConfigHandler.Init(config);
 		}

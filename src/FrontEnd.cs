@@ -569,7 +569,7 @@ public class FrontEnd : MonoBehaviour {
         // Load in the text label for the button
         depth = 8;
         fontsize = 0.75f;
-        mainMenuLabel = NuiText.Create("mainmenulabel", fontRenderer, new Vector2(0, 40), Dravevia.TextHandler.GetString("playMess"), (float)fontsize, color, (float)depth);
+        mainMenuLabel = NuiText.Create("mainmenulabel", fontRenderer, new Vector2(0, 40), Dravevia.TextHandler.GetString("playMess"), fontsize, color, depth);
         mainMenuLabel.parent = mainMenuButton;
 
         setStartMenuItemsHidden(false);

@@ -86,7 +86,7 @@ public class Info : MonoBehaviour
         }
         // Brightness runs from 0.33 at i = 0 to 0.33 + 15/24, about 0.955, at i = 15, so the flash
         // never goes fully black or white.
-        float lightness = ((float)i) / 24.0f;
+        float lightness = i / 24.0f;
         lightness += 0.33f;
         flashColour.r = lightness;
         flashColour.g = lightness;

@@ -2608,7 +2608,7 @@ public class PlayerProgress {
             }
         }
 
-        return (char)SolvedGridStatus[place];
+        return SolvedGridStatus[place];
 	}
 	
 	/// <summary>

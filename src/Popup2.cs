@@ -63,9 +63,9 @@ public class Popup2 : MonoBehaviour
         Color cYellowGreen = Color.white;
         
 
-        cYellowGreen.r = ((float)0x2d) / 255f;
-        cYellowGreen.g = ((float)0xa8) / 255f;
-        cYellowGreen.b = ((float)0x34) / 255f;
+        cYellowGreen.r = 0x2d / 255f;
+        cYellowGreen.g = 0xa8 / 255f;
+        cYellowGreen.b = 0x34 / 255f;
 
 		//container
 		Popup.comp.popupContainer = NuiContainer.Create ("popupContainer", new Vector2 (0, -20));

@@ -650,7 +650,7 @@ public class Tutorials : MonoBehaviour
 		float scale;
 		fontsize = 5;
 		scale = 0.475f;
-		tutorialtext1 = NuiFlowingText.Create("tutorialtext1", Example.comp.popupFontRenderer, new Vector2(0f, 28), 460f, string.Empty, scale, textCol, (float)fontsize);
+		tutorialtext1 = NuiFlowingText.Create("tutorialtext1", Example.comp.popupFontRenderer, new Vector2(0f, 28), 460f, string.Empty, scale, textCol, fontsize);
 		tutorialtext1.parent = tutorialContainer;
 		tutorialtext1.lineSpacingScale = 0.8f;
 
@@ -661,9 +661,9 @@ public class Tutorials : MonoBehaviour
 
 		//title
 		Color titleCol;
-		titleCol.r = (float)80 / 255f;
-		titleCol.g = (float)111 / 255f;
-		titleCol.b = (float)79 / 255f;
+		titleCol.r = 80 / 255f;
+		titleCol.g = 111 / 255f;
+		titleCol.b = 79 / 255f;
 		titleCol.a = 1f;
 		tutorialTitle = NuiText.Create("tutorialTitle", Example.comp.popupFontRenderer, new Vector2(0, 148), Dravevia.TextHandler.GetString("tutorialtext8Mess"), 0.6f, titleCol, 4f);
 		tutorialTitle.parent = tutorialContainer;
@@ -843,7 +843,7 @@ public class Tutorials : MonoBehaviour
 			{
 				// Uses the first free slot. The delay is slot / 15 s, so slot 3 waits 0.2 s and
 				// coins fly out staggered. When all 10 slots are busy the coin is not shown.
-				float tempdelay = (float)a;
+				float tempdelay = a;
 				tempdelay /= 15f;
 
 				coins[a].state = 1;

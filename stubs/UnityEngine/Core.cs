@@ -145,7 +145,7 @@ namespace UnityEngine
 				if (File.Exists(file))
 					using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
 						foreach (JsonProperty p in doc.RootElement.EnumerateObject())
-							prefs[p.Name] = p.Value.ValueKind == JsonValueKind.Number ? (object)p.Value.GetInt32() : p.Value.GetString();
+							prefs[p.Name] = p.Value.ValueKind == JsonValueKind.Number ? p.Value.GetInt32() : p.Value.GetString();
 				return prefs;
 			}
 		}
