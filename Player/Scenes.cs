@@ -130,7 +130,7 @@ namespace Player
 			FAAManager faa = Make<FAAManager>("FAAManager");
 			faa.google = new FAAManager.Config { key = "YOUR_FLURRY_KEY", ads = FAA.Ads.Flurry };
 			// FAARewards sits on the FAAManager object, which AndroidFAA's BroadcastMessage reaches.
-			string rewards = Setting("SUDOKU_REWARDS_URL");
+			string rewards = Setting(RewardsServer.UrlSetting);
 			FAARewards faaRewards = faa.gameObject.AddComponent<FAARewards>();
 			faaRewards.retrieveURL = rewards + "retrieve";
 			faaRewards.awardURL = rewards + "award";

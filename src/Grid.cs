@@ -451,7 +451,7 @@ public class Grid : MonoBehaviour
 	// Clears the player's numbers, pencil marks and stars of an unfinished puzzle.
 	void ResetPuzzle()
 	{
-		if(Example.comp.TTStatus != 0 || PlayerProgress.GetStatusOfThisPuzzle(validGrids[0]) == 2)
+		if(Example.comp.TTStatus != 0 || PlayerProgress.GetStatusOfThisPuzzle(validGrids[0]) == (int)PlayerProgress.statusType.SOLVEDIT)
 			return;
 		for(int s = 0; s < 81; s++)
 		{
@@ -536,15 +536,15 @@ public class Grid : MonoBehaviour
 	public void SetMapModeIconTextures()
 	{
 		FrontEnd frontEnd = FrontEnd.comp;
-		for(int p = 0; p < 361; p++)
+		for(int p = 0; p < PlayerProgress.MAXMINIPUZZLES; p++)
 		{
 			int status = PlayerProgress.GetStatusOfThisPuzzle(p);
 			int k = 0;
-			if(status != 2)
+			if(status != (int)PlayerProgress.statusType.SOLVEDIT)
 			{
 				k = 1 + 3 * TextDataCreator.comp.getDifficulty(p);
 				if(!PlayerProgress.IsThisPuzzleLocked(p))
-					k += status == 1 ? 2 : 1;
+					k += status == (int)PlayerProgress.statusType.STARTED ? 2 : 1;
 			}
 			SuSprite icon = frontEnd.puzzleMapIconSprites[p];
 			icon.size = frontEnd.puzzleMapIconSpritesSize[k];
@@ -583,7 +583,7 @@ public class Grid : MonoBehaviour
 		getGridLetters();
 		int status = PlayerProgress.GetStatusOfThisPuzzle(validGrids[0]);
 		int cost = 0;
-		if(status == 2)
+		if(status == (int)PlayerProgress.statusType.SOLVEDIT)
 			cost = PlayerProgress.getcostpertimedchallenge();
 		float aimy = touchpos.y;
 		if(aimy > 170f)

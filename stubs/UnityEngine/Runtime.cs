@@ -190,14 +190,14 @@ namespace UnityEngine
 				if (!b.awakened && !b.destroyed && b.gameObject.activeInHierarchy) Awaken(b);
 			if (initialized) return;
 			initialized = true;
-			string stand = typeof(Object).Assembly.GetName().Name;
+			string engineAssembly = typeof(Object).Assembly.GetName().Name;
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				MethodInfo[] ms;
 				if (!initMethods.TryGetValue(a, out ms))
 				{
 					ms = new MethodInfo[0];
-					if (a.GetReferencedAssemblies().Any(n => n.Name == stand))
+					if (a.GetReferencedAssemblies().Any(n => n.Name == engineAssembly))
 					{
 						Type[] types;
 						try { types = a.GetTypes(); }
